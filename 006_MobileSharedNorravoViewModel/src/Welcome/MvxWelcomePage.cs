@@ -1,0 +1,73 @@
+using MvvmCross.ViewModels;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Mobile.Shared.Norravo.ViewModel.Welcome
+{
+    /// <summary>
+    /// Bindable home screen state: button captions plus a clock refreshed every second on a
+    /// background task.
+    /// </summary>
+    public class MvxWelcomePage : MvxNotifyPropertyChanged
+    {
+        public string PhoneCallButtonCaption { get; set; }
+        public string FriendButtonCaption { get; set; }
+        public string SMSButtonCaption { get; set; }
+        public string SOSButtonCaption { get; set; }
+        public string ActivityButtonCaption { get; set; }
+        public string DoctorButtonCaption { get; set; }
+        public string MedicinesButtonCaption { get; set; }
+
+        private string _time;
+        public string Time
+        {
+            // The mask wraps the raw value; with mask "{0}" and "09:05" the getter returns
+            // "09:05". A mask lacking {0} hides the time.
+            get => string.Format(TimeTextMask, _time);
+            set => SetProperty(ref _time, value);
+        }
+
+        private string _date;
+        public string Date
+        {
+            get => string.Format(DateTextMask, _date);
+            set => SetProperty(ref _date, value);
+        }
+
+        public string PageLabel { get; set; }
+
+        public string TimeTextMask { get; set; } = "{0}";
+
+        public string DateTextMask { get; set; } = "{0}";
+
+        public MvxWelcomePage()
+        {
+            // The loop starts on construction and runs until the finalizer sets _disposed.
+            Task.Run(StartClock);
+        }
+
+        /// <summary>
+        /// The flag is set only when the object is collected, which cannot happen while the running
+        /// loop still references it.
+        /// </summary>
+        ~MvxWelcomePage()
+        {
+            _disposed = true;
+        }
+
+        private bool _disposed = false;
+
+        private void StartClock()
+        {
+            while (!_disposed)
+            {
+                Time = DateTime.Now.ToString("HH:mm");
+                // Format follows the current culture's month names, e.g. "05 Mar 2024".
+                Date = DateTime.Now.ToString("dd MMM yyyy");
+
+                Thread.Sleep(1000);
+            }
+        }
+    }
+}
