@@ -8,7 +8,6 @@ using Mobile.Droid.Norravo.Views.BaseViews;
 using Mobile.Droid.Plugin.PhoneSMSSupport;
 using Mobile.Shared.Norravo.Model;
 using Mobile.Shared.Norravo.ViewModel.Activity;
-using Mobile.Shared.Norravo.ViewModel.Home;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android;

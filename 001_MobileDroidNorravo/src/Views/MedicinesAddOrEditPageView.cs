@@ -8,8 +8,6 @@ using Mobile.Droid.Plugin.PhoneSMSSupport;
 using Mobile.Shared.Norravo.Model;
 using Mobile.Shared.Norravo.ViewModel.Activity;
 using Mobile.Shared.Norravo.ViewModel.Medicines;
-using Mobile.Shared.Norravo.ViewModel.Nurse;
-using Mobile.Shared.Norravo.ViewModel.Reminder;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.ViewModels;
 

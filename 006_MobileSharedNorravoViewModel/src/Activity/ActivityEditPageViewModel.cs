@@ -2,7 +2,6 @@ using System.Windows.Input;
 using System;
 using Mobile.Shared.Norravo.Model.Interfaces;
 using Mobile.Shared.Norravo.ViewModel.BaseModel;
-using Mobile.Shared.Norravo.Model.MvxPage;
 using MvvmCross;
 using Mobile.Shared.Norravo.Model.ModuleInterfaces;
 using Mobile.Shared.Norravo.ViewModel.Welcome;
@@ -71,9 +70,9 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
             _mvxPage = new MvxActivityEditPage();
             _mvxPage.InactivityPhoneRule = PageService.GetInactivityPhoneRule();
 
-            _mvxPage.PageLabel = oe.GetValue(Model.Enumerators.TranslationKeys.translation_26);
+            _mvxPage.PageLabel = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_SETTINGS_PAGE_CAPTION);
 
-            _mvxPage.SaveButtonCaption = oe.GetValue(Model.Enumerators.TranslationKeys.translation_25);
+            _mvxPage.SaveButtonCaption = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_SETTINGS_SAVE_BUTTON_CAPTION);
 
             // On return from contact selection, the number is taken only if this view model
             // started the selection. The shared static parameters are then cleared so another page
@@ -115,7 +114,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
 
             if (result == false)
             {
-                _informationDialogService.Show(Model.Enumerators.InformationTypeEnum.error, "Błąd zapisu danych!");
+                _informationDialogService.Show(Model.Enumerators.InformationTypeEnum.Error, "Błąd zapisu danych!");
                 return;
             }
 

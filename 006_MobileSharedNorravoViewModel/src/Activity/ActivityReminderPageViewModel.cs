@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Mobile.Shared.Norravo.Model.Interfaces;
 using Mobile.Shared.Norravo.ViewModel.BaseModel;
-using Mobile.Shared.Norravo.Model.MvxPage;
 using Mobile.Shared.Norravo.Model.ModuleInterfaces;
 using Mobile.Shared.Plugin.PhoneContactSupport.Model;
 using System.Timers;
@@ -53,20 +52,20 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
 
             _mvxPage = new MvxActivityReminderPage();
 
-            _mvxPage.MessageCaption = oe.GetValue(Model.Enumerators.TranslationKeys.translation_41);
+            _mvxPage.MessageCaption = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_CAPTION);
 
             // Value is read with no null check, so LimitedNoActivityTimeSpan must be set before
             // this page opens. Only the Hours component is shown: 1 day 2 hours shows 2.
-            _mvxPage.MessageText = string.Format(oe.GetValue(Model.Enumerators.TranslationKeys.translation_42), AppMonitor.LimitedNoActivityTimeSpan.Value.Hours);
+            _mvxPage.MessageText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_TEXT_MASK), AppMonitor.LimitedNoActivityTimeSpan.Value.Hours);
 
-            _mvxPage.MessageActionText = string.Format(oe.GetValue(Model.Enumerators.TranslationKeys.translation_43), _mvxPage.RemainedSecondCount);
+            _mvxPage.MessageActionText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_SEND_ALARM_TEXT_MASK), _mvxPage.RemainedSecondCount);
             // Ticks every second on a thread-pool thread. After 30 ticks RemainedSecondCount is 0
             // and the call is placed.
             Timer = new Timer(1000);
             Timer.Elapsed += (s, e) =>
             {
                 _mvxPage.ElapsedSecondCount++;
-                _mvxPage.MessageActionText = string.Format(oe.GetValue(Model.Enumerators.TranslationKeys.translation_43), _mvxPage.RemainedSecondCount);
+                _mvxPage.MessageActionText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_SEND_ALARM_TEXT_MASK), _mvxPage.RemainedSecondCount);
 
                 if (_mvxPage.RemainedSecondCount <= 0)
                 {
@@ -75,8 +74,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
             };
             Timer.Start();
 
-            _mvxPage.PageLabel = oe.GetValue(Model.Enumerators.TranslationKeys.translation_39);
-            _mvxPage.CancelButtonCaption = oe.GetValue(Model.Enumerators.TranslationKeys.translation_40);
+            _mvxPage.PageLabel = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_PAGE_CAPTION);
+            _mvxPage.CancelButtonCaption = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_CANCEL_BUTTON_CAPTION);
         }
 
         private void OnAlarmInvoke()

@@ -46,7 +46,7 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
             {
                 Console.WriteLine(ex);
 
-                _informationDialogService?.Show(InformationTypeEnum.error, ex?.Message ?? string.Empty);
+                _informationDialogService?.Show(InformationTypeEnum.Error, ex?.Message ?? string.Empty);
             }
         }
 

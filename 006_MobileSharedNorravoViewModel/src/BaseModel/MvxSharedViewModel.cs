@@ -5,6 +5,7 @@ using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows.Input;
 
 namespace Mobile.Shared.Norravo.ViewModel.BaseModel
@@ -24,7 +25,7 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
         // Typ serwisu służącego komunikacji z odpowiednim modułem UI.
         protected TPageService PageService;
 
-        protected readonly ILanguageService oe;
+        protected readonly ILanguageService _languageService;
 
         protected readonly IMvxNavigationService _navigationService;
 
@@ -44,7 +45,7 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
         /// </summary>
         public MvxSharedViewModel() : base()
         {
-            ResolveService(out oe);
+            ResolveService(out _languageService);
             ResolveService(out _informationDialogService);
             ResolveService(out _navigationService);
             ResolveService(out _permissionService);
@@ -109,6 +110,19 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
         }
 
         /// <summary>
+        /// Without a name the calling property's name keys the command.
+        /// </summary>
+        protected ICommand InitComand(Action action, [CallerMemberName] string actionName = null)
+        {
+            return InitComand(actionName, action);
+        }
+
+        protected ICommand InitComand<T>(Action<T> action, [CallerMemberName] string actionName = null)
+        {
+            return InitComand<T>(actionName, action);
+        }
+
+        /// <summary>
         /// The exception goes to the console and its message to the dialog. With a null dialog
         /// service only the console output remains.
         /// </summary>
@@ -122,7 +136,7 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
             {
                 Console.WriteLine(ex);
 
-                _informationDialogService?.Show(InformationTypeEnum.error, ex?.Message ?? string.Empty);
+                _informationDialogService?.Show(InformationTypeEnum.Error, ex?.Message ?? string.Empty);
             }
         }
 
@@ -136,7 +150,7 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
             {
                 Console.WriteLine(ex);
 
-                _informationDialogService?.Show(InformationTypeEnum.error, ex?.Message ?? string.Empty);
+                _informationDialogService?.Show(InformationTypeEnum.Error, ex?.Message ?? string.Empty);
             }
         }
 
@@ -159,13 +173,13 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
         {
             if (_defaultApplicationService.CheckChangeDefaultDialer() == false)
             {
-                _informationDialogService.Show(InformationTypeEnum.error, oe.GetValue(TranslationKeys.translation_0));
+                _informationDialogService.Show(InformationTypeEnum.Error, _languageService.GetValue(TranslationKeys.NO_DEFAULT_DIALER_APP_CONFIGURED));
                 return false;
             }
 
             if (_permissionService.CheckPhonePermissions() == false)
             {
-                _informationDialogService.Show(InformationTypeEnum.error, oe.GetValue(TranslationKeys.translation_3));
+                _informationDialogService.Show(InformationTypeEnum.Error, _languageService.GetValue(TranslationKeys.NO_PERMISSION_FOR_REQUIRED_PERMISSIONS));
                 _permissionService.RequestPhonePermissions();
                 return false;
             }
@@ -179,13 +193,13 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
         {
             if (_defaultApplicationService.CheckChangeDefaultSMS() == false)
             {
-                _informationDialogService.Show(InformationTypeEnum.error, oe.GetValue(TranslationKeys.translation_1));
+                _informationDialogService.Show(InformationTypeEnum.Error, _languageService.GetValue(TranslationKeys.NO_DEFAULT_SMS_APP_CONFIGURED));
                 return false;
             }
 
             if (_permissionService.CheckSMSPermissions() == false)
             {
-                _informationDialogService.Show(InformationTypeEnum.error, oe.GetValue(TranslationKeys.translation_3));
+                _informationDialogService.Show(InformationTypeEnum.Error, _languageService.GetValue(TranslationKeys.NO_PERMISSION_FOR_REQUIRED_PERMISSIONS));
                 _permissionService.RequestSMSPermissions();
                 return false;
             }

@@ -94,8 +94,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Doctor
             // With no visit passed in, the page keeps whatever rule the new page object starts
             // with.
             _mvxPage.DoctorMeetingRemindRule = PARAMETER_DoctorMeetingRemindRule ?? _mvxPage.DoctorMeetingRemindRule;
-            _mvxPage.PageLabel = LanguageLoader.GetValue(TranslationKeys.DoctorVisit);
-            _mvxPage.SaveButtonCaption = LanguageLoader.GetValue(TranslationKeys.Save);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_EDIT_PAGE_CAPTION);
+            _mvxPage.SaveButtonCaption = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_EDIT_SAVE_BUTTON_CAPTION);
 
             // True only when returning from the text-entry screen that this page opened. In that
             // case the buffered visit replaces the one set above, so edits made before leaving

@@ -51,8 +51,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Doctor
             _mvxPage = new MvxDoctorVisitListPage();
             _mvxPage.DoctorMeetingRemindRules = new MvxObservableCollection<DoctorMeetingRemindRule>();
             ReloadData();
-            _mvxPage.PageLabel = LanguageLoader.GetValue(TranslationKeys.DoctorVisitList);
-            _mvxPage.AddButtonCaption = LanguageLoader.GetValue(TranslationKeys.AddDoctorVisit);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_LIST_PAGE_CAPTION);
+            _mvxPage.AddButtonCaption = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_LIST_ADD_BUTTON_CAPTION);
         }
 
         void Edit(DoctorMeetingRemindRule item)

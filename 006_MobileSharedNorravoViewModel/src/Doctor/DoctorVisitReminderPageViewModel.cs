@@ -45,16 +45,16 @@ namespace Mobile.Shared.Norravo.ViewModel.Doctor
 
             // Captions are set here because the base runs OnPrepare inside its error-reporting
             // wrapper.
-            _mvxPage.PageLabel = oe.GetValue(TranslationKeys.translation_49);
-            _mvxPage.CancelButtonCaption = oe.GetValue(TranslationKeys.translation_51);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_REMINDER_PAGE_CAPTION);
+            _mvxPage.CancelButtonCaption = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_REMINDER_CANCEL_BUTTON_CAPTION);
         }
 
         public async override Task Initialize()
         {
             await base.Initialize();
 
-            _mvxPage.MessageCaption = oe.GetValue(TranslationKeys.translation_50);
-            _mvxPage.MessageText = oe.GetValue(TranslationKeys.translation_52);
+            _mvxPage.MessageCaption = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_REMINDER_PAGE_MESSAGE_CAPTION);
+            _mvxPage.MessageText = _languageService.GetValue(TranslationKeys.DOCTOR_VISIT_REMINDER_PAGE_MESSAGE_TEXT);
         }
 
         /// <summary>

@@ -56,8 +56,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
             _mvxPage = new MvxEntryTextPage();
             MvxPhoneKeyboard = new MvxPhoneKeyboard();
 
-            _mvxPage.CommitButtonCaption = Assembly.GetValue(TranslationKeys.Fine);
-            _mvxPage.PageLabel = Assembly.GetValue(TranslationKeys.ErrorEnteringRecording);
+            _mvxPage.CommitButtonCaption = _languageService.GetValue(TranslationKeys.ENTRY_TEXT_COMMIT_BUTTON_CAPTION);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.ENTRY_TEXT_PAGE_CAPTION);
 
             // A null starting text becomes an empty buffer, so the keyboard's Length checks and
             // appends never see null.

@@ -63,8 +63,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
             base.OnPrepare();
             _mvxPage = new MvxSelectionPhoneContactPage();
             ReloadData();
-            _mvxPage.CommitButtonCaption = LanguageLoader.GetValue(TranslationKeys.Set);
-            _mvxPage.PageLabel = LanguageLoader.GetValue(TranslationKeys.PickNumberPhone);
+            _mvxPage.CommitButtonCaption = _languageService.GetValue(TranslationKeys.SELECTION_PHONE_CONTACT_PAGE_COMMIT_BUTTON_CAPTION);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.SELECTION_PHONE_CONTACT_PAGE_CAPTION);
         }
 
         private void Commit()

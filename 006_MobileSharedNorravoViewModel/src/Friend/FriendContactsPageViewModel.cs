@@ -2,7 +2,6 @@ using Mobile.Shared.Norravo.Model.DataView;
 using Mobile.Shared.Norravo.Model.Enumerators;
 using Mobile.Shared.Norravo.Model.Interfaces;
 using Mobile.Shared.Norravo.Model.ModuleInterfaces;
-using Mobile.Shared.Norravo.Model.ModuleInterfaces.DefaultImplementation;
 using Mobile.Shared.Norravo.ViewModel.BaseModel;
 using Mobile.Shared.Norravo.ViewModel.Welcome;
 using Mobile.Shared.Plugin.PhoneContactSupport.Model;
@@ -72,11 +71,11 @@ namespace Mobile.Shared.Norravo.ViewModel.Friend
             base.PreparePage();
             ReloadData();
 
-            MvxFriendContactsPage.CallButtonCaption = Assembly.GetValue(TranslationKeys.Ok);
-            MvxFriendContactsPage.PageLabel = Assembly.GetValue(TranslationKeys.FriendsContactsPage);
+            MvxFriendContactsPage.CallButtonCaption = _languageService.GetValue(TranslationKeys.FRIEND_CALL_BUTTON_CAPTION);
+            MvxFriendContactsPage.PageLabel = _languageService.GetValue(TranslationKeys.FRIEND_LIST_PAGE_CAPTION);
 
-            MvxFriendContactsPage.CallButtonCaption = Assembly.GetValue(TranslationKeys.Send);
-            MvxFriendContactsPage.PageLabel = Assembly.GetValue(TranslationKeys.EnteringFriendPhoneContact);
+            MvxFriendContactsPage.CallButtonCaption = _languageService.GetValue(TranslationKeys.FRIEND_CALL_BUTTON_CAPTION);
+            MvxFriendContactsPage.PageLabel = _languageService.GetValue(TranslationKeys.FRIEND_LIST_PAGE_CAPTION);
         }
 
         private void ReloadData()
@@ -98,7 +97,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Friend
             // Without a chosen contact the user gets an info dialog instead of a call.
             if (MvxFriendContactsPage.PhoneContactToCall == null)
             {
-                _informationDialogService.Show(InformationTypeEnum.Info, Assembly.GetValue(TranslationKeys.ChooseContact));
+                _informationDialogService.Show(InformationTypeEnum.Information, _languageService.GetValue(TranslationKeys.NO_SELECTED_CONTACT_TO_CALL));
                 return;
             }
 

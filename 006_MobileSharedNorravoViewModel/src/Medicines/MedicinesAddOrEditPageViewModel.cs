@@ -75,8 +75,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Medicines
             _mvxPage = new MvxMedicinesAddOrEditPage();
             // With no parameter the page keeps the new empty rule its constructor created.
             _mvxPage.MedicineRemindRule = PARAMETER_MedicineRemindRule ?? _mvxPage.MedicineRemindRule;
-            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MedicinesAddOrEditPageWindowText);
-            _mvxPage.SaveButtonCaption = _languageService.GetValue(TranslationKeys.SaveButtonCaption);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MEDICINES_EDIT_PAGE_CAPTION);
+            _mvxPage.SaveButtonCaption = _languageService.GetValue(TranslationKeys.MEDICINES_EDIT_SAVE_BUTTON_CAPTION);
 
             // Returning from the text entry page: only applies the text if this view model started
             // the entry, then clears the shared parameters so a later visit does not reapply it.

@@ -3,7 +3,6 @@ using Mobile.Shared.Norravo.Model.Enumerators;
 using Mobile.Shared.Norravo.Model.Interfaces;
 using Mobile.Shared.Norravo.Model.ModuleInterfaces;
 using Mobile.Shared.Norravo.ViewModel.BaseModel;
-using Mobile.Shared.Norravo.ViewModel.Graph;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using System.Collections.Generic;
@@ -50,8 +49,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Medicines
             _mvxPage.MedicineRemindRules = new MvxObservableCollection<MedicineRemindRule>();
 
             this.ReloadData();
-            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MedicinesListPageWindowText); 
-            _mvxPage.AddButtonCaption = _languageService.GetValue(TranslationKeys.AddButtonCaption);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MEDICINES_LIST_PAGE_CAPTION); 
+            _mvxPage.AddButtonCaption = _languageService.GetValue(TranslationKeys.MEDICINES_LIST_ADD_BUTTON_CAPTION);
         }
 
         private void Edit(MedicineRemindRule item)

@@ -44,15 +44,15 @@ namespace Mobile.Shared.Norravo.ViewModel.Medicines
         protected override void OnPrepare()
         {
             base.OnPrepare();
-            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MedicinesReminderPageWindowText); 
-            _mvxPage.CancelButtonCaption = _languageService.GetValue(TranslationKeys.CancelButtonCaption); 
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.MEDICINES_REMINDER_PAGE_CAPTION); 
+            _mvxPage.CancelButtonCaption = _languageService.GetValue(TranslationKeys.MEDICINES_REMINDER_CANCEL_BUTTON_CAPTION); 
         }
 
         public async override Task Initialize()
         {
             await base.Initialize();
-            _mvxPage.MessageCaption = _languageService.GetValue(TranslationKeys.MedicinesReminderMessageCaption);
-            _mvxPage.MessageText = _languageService.GetValue(TranslationKeys.MedicinesReminderMessageText);
+            _mvxPage.MessageCaption = _languageService.GetValue(TranslationKeys.MEDICINES_REMINDER_PAGE_MESSAGE_CAPTION);
+            _mvxPage.MessageText = _languageService.GetValue(TranslationKeys.MEDICINES_REMINDER_PAGE_MESSAGE_TEXT);
         }
 
         private async Task RefreshMedicineRemindRuleInformation()
@@ -68,7 +68,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Medicines
                 }
 
                 _mvxPage.MedicinesName = model.MedicineName;
-                string timeTranslation = _languageService.GetValue(TranslationKeys.MedicinesReminderMessageTimeText);
+                string timeTranslation = _languageService.GetValue(TranslationKeys.MEDICINES_REMINDER_PAGE_MEDICINES_TIME_MASK_TEXT);
                 // The time text is formatted into the translation's {0} placeholder.
                 _mvxPage.MedicinesTimeText = string.Format(timeTranslation, model.InvocationTimeText);
             });

@@ -1,5 +1,4 @@
 using Mobile.Shared.Norravo.Model.DataView;
-using Mobile.Shared.Norravo.Model.Models;
 using MvvmCross.ViewModels;
 
 namespace Mobile.Shared.Norravo.ViewModel.Medicines

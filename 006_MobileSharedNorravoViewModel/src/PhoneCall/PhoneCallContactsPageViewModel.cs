@@ -48,8 +48,8 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
         {
             base.PreparePage();
             ReloadData();
-            MvxPhoneCallContactsPage.CallButtonCaption = ((TranslationKeys?)TranslationKeys.BUTTON_CALL).GetValue();
-            MvxPhoneCallContactsPage.PageLabel = ((TranslationKeys?)TranslationKeys.PAGE_LABEL_PHONE_CALL_CONTACTS).GetValue();
+            MvxPhoneCallContactsPage.CallButtonCaption = _languageService.GetValue(TranslationKeys.CONTACT_CALL_BUTTON_CAPTION);
+            MvxPhoneCallContactsPage.PageLabel = _languageService.GetValue(TranslationKeys.CONTACT_LIST_PAGE_CAPTION);
         }
 
         private void ChangeFavourite(PhoneContactEntity phoneContactEntity)
@@ -100,7 +100,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
             // No selection shows an information message instead of calling.
             if(MvxPhoneCallContactsPage.PhoneContactToCall==null)
             { 
-                _informationDialogService.Show(InformationTypeEnum.Information, ((TranslationKeys?)TranslationKeys.ERROR_NO_PHONE_CONTACT_ADDED).GetValue());
+                _informationDialogService.Show(InformationTypeEnum.Information, _languageService.GetValue(TranslationKeys.NO_SELECTED_CONTACT_TO_CALL));
                 return; 
             }
             PhoneContactService.MakePhoneCall(MvxPhoneCallContactsPage.PhoneContactToCall);

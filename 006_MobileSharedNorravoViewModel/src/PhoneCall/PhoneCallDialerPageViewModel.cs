@@ -52,8 +52,8 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
         protected override void PreparePage()
         {
             base.PreparePage();
-            MvxPhoneCallDialerPage.CallButtonCaption = ((TranslationKeys?)TranslationKeys.BUTTON_CALL).GetValue();
-            MvxPhoneCallDialerPage.PageLabel = ((TranslationKeys?)TranslationKeys.PAGE_LABEL_PHONE_CALL_READY_TO_CALL).GetValue();
+            MvxPhoneCallDialerPage.CallButtonCaption = _languageService.GetValue(TranslationKeys.CONTACT_CALL_BUTTON_CAPTION);
+            MvxPhoneCallDialerPage.PageLabel = _languageService.GetValue(TranslationKeys.CONTACT_CALL_PAGE_CAPTION);
         }
 
         private void ShowContactList()

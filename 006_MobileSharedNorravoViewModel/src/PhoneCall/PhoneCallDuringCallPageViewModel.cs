@@ -1,4 +1,3 @@
-using Mobile.Shared.Norravo.Model.BaseModel;
 using Mobile.Shared.Norravo.Model.Enumerators;
 using Mobile.Shared.Norravo.Model.Interfaces;
 using Mobile.Shared.Norravo.ViewModel.BaseModel;
@@ -97,12 +96,12 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
                             break;
                         }
 
-                        if (CallStopwatch.IsRunning && DialingManagerService?.DialingCallState == DialingCallStateEnum.InCall)
+                        if (CallStopwatch.IsRunning && DialingManagerService?.DialingCallState == DialingCallStateEnum.Active)
                         {
                             // Only Minutes and Seconds reach the text, so 65 minutes 3 seconds
                             // displays as 5 and 3; the hour part is dropped.
                             var stopWatchTime = TimeSpan.FromMilliseconds(CallStopwatch.ElapsedMilliseconds);
-                            var timerText = _languageService.GetValue(DialingCallStateService.GetCallStateTranlation(DialingCallStateEnum.InCall));
+                            var timerText = _languageService.GetValue(DialingCallStateService.GetCallStateTranlation(DialingCallStateEnum.Active));
                             // The InCall translation is used as a format string with {0} for
                             // minutes and {1} for seconds.
                             _mvxPage.CallStateText = string.Format(timerText, stopWatchTime.Minutes, stopWatchTime.Seconds);
@@ -157,7 +156,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
         {
             // Starts timing when InCall is first reported, including outgoing calls where Accept
             // is never pressed.
-            if (!CallStopwatch.IsRunning && state == DialingCallStateEnum.InCall)
+            if (!CallStopwatch.IsRunning && state == DialingCallStateEnum.Active)
             {
                 CallStopwatch.Start();
             }

@@ -75,8 +75,8 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
             base.PreparePage();
 
             _mvxPage = new MvxSMSListPage();
-            _mvxPage.WriteSMSButtonCaption = ((TranslationKeys?)TranslationKeys.SendSMSCaption).GetValue();
-            _mvxPage.PageLabel = ((TranslationKeys?)TranslationKeys.SMSListCaption).GetValue();
+            _mvxPage.WriteSMSButtonCaption = _languageService.GetValue(TranslationKeys.SMS_WRITE_BUTTON_CAPTION);
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.SMS_LIST_PAGE_CAPTION);
         }
 
         /// <summary>

@@ -57,8 +57,8 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
             _mvxPage = new MvxSMSPage();
             MvxPhoneKeyboard = new MvxPhoneKeyboard();
 
-            MvxSMSPage.PageLabel = ((TranslationKeys?)TranslationKeys.TheMessageCaption).GetValue();
-            MvxSMSPage.SendSMSButtonCaption = ((TranslationKeys?)TranslationKeys.SendCaption).GetValue();
+            MvxSMSPage.PageLabel = _languageService.GetValue(TranslationKeys.SMS_PAGE_CAPTION);
+            MvxSMSPage.SendSMSButtonCaption = _languageService.GetValue(TranslationKeys.SMS_SEND_BUTTON_CAPTION);
 
             // Each visit starts with an empty message.
             MvxPhoneKeyboard.KeyboardBuffer = string.Empty;

@@ -50,8 +50,8 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
             // _mvxPage is null.
             _mvxPage = new MvxSMSReadPage();
             _mvxPage.ContactDisplayText = PARAMETER_PhoneSMS.DisplayName + " " + PARAMETER_PhoneSMS.DateText;
-            _mvxPage.PageLabel = ((TranslationKeys?)TranslationKeys.PAGE_LABEL_SMS_READ_CONTENT).GetValue();
-            _mvxPage.ReplySMSButtonCaption = ((TranslationKeys?)TranslationKeys.BUTTON_REPLY_SMS).GetValue();
+            _mvxPage.PageLabel = _languageService.GetValue(TranslationKeys.SMS_READ_PAGE_CAPTION);
+            _mvxPage.ReplySMSButtonCaption = _languageService.GetValue(TranslationKeys.SMS_REPLY_BUTTON_CAPTION);
         }
 
         public override async Task Initialize()

@@ -58,7 +58,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Settings
             base.OnPrepare();
             // Replaced on every prepare so flags from an earlier visit are not shown.
             MvxSettingsPage = new MvxSettingsPage();
-            MvxSettingsPage.PageLabel = ((TranslationKeys?)TranslationKeys.PAGE_LABEL_SETTINGS).GetValue();
+            MvxSettingsPage.PageLabel = _languageService.GetValue(TranslationKeys.SETTINGS_PAGE_CAPTION);
         }
 
         public override async Task Initialize()

@@ -126,15 +126,15 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
             // Only TimeTextMask is localized; DateTextMask stays "{0}" and shows the raw date.
             MvxWelcomePage = new MvxWelcomePage()
             {
-                TimeTextMask = ((TranslationKeys?)TranslationKeys.HourCaption).GetValue(),
-                PageLabel = ((TranslationKeys?)TranslationKeys.WelcomeCaption).GetValue(),
-                PhoneCallButtonCaption = ((TranslationKeys?)TranslationKeys.PhoneCallCaption).GetValue(),
-                FriendButtonCaption = ((TranslationKeys?)TranslationKeys.FriendCaption).GetValue(),
-                SMSButtonCaption = ((TranslationKeys?)TranslationKeys.SMSCaption).GetValue(),
-                SOSButtonCaption = ((TranslationKeys?)TranslationKeys.SOSCaption).GetValue(),
-                ActivityButtonCaption = ((TranslationKeys?)TranslationKeys.ActivityCaption).GetValue(),
-                DoctorButtonCaption = ((TranslationKeys?)TranslationKeys.DoctorCaption).GetValue(),
-                MedicinesButtonCaption = ((TranslationKeys?)TranslationKeys.MedicinesCaption).GetValue()
+                TimeTextMask = _languageService.GetValue(TranslationKeys.WELCOME_TIME_TEXT_MASK),
+                PageLabel = _languageService.GetValue(TranslationKeys.WELCOME_PAGE_CAPTION),
+                PhoneCallButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_PHONECALL_BUTTON_CAPTION),
+                FriendButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_FRIEND_BUTTON_CAPTION),
+                SMSButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_SMS_BUTTON_CAPTION),
+                SOSButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_SOS_BUTTON_CAPTION),
+                ActivityButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_ACTIVITY_BUTTON_CAPTION),
+                DoctorButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_DOCTOR_BUTTON_CAPTION),
+                MedicinesButtonCaption = _languageService.GetValue(TranslationKeys.WELCOME_MEDICINES_BUTTON_CAPTION)
             };
         }
 
@@ -164,7 +164,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
         {
             if(!_permissionService.CheckAllPermissions())
             {
-                _informationDialogService.Show(Model.Enumerators.InformationTypeEnum.Warning, ((TranslationKeys?)TranslationKeys.PermissionNeeded).GetValue());
+                _informationDialogService.Show(Model.Enumerators.InformationTypeEnum.Warning, _languageService.GetValue(TranslationKeys.NO_PERMISSION_FOR_REQUIRED_PERMISSIONS));
                 _permissionService.RequestAllPermissions();
 
                 return;
