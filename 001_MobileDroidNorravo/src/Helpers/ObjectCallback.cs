@@ -1,6 +1,5 @@
 using System;
 using Android.Telecom;
-using Java.Net;
 
 namespace Mobile.Droid.Norravo.Helpers
 {

@@ -52,7 +52,7 @@ namespace Mobile.Droid.Norravo.Services
         public void Vibrate() => Task.Run(() =>
         {
             Thread.Sleep(1000);
-            while (DialingCallState == DialingCallStateEnum.None)
+            while (DialingCallState == DialingCallStateEnum.Ringing)
             {
                 Vibration.Vibrate(500);
                 Thread.Sleep(1000);

@@ -15,6 +15,6 @@ namespace Mobile.Droid.Norravo.Services
         /// Version of the executing assembly, as major.minor.build.revision.
         /// </summary>
         public string ApplicationVersion => Assembly.GetExecutingAssembly().GetName().Version.ToString();
-        public ApplicationTypeEnum ApplicationTypeEnum => ApplicationTypeEnum.Mobile;
+        public ApplicationTypeEnum ApplicationTypeEnum => ApplicationTypeEnum.AndroidMobile;
     }
 }

@@ -31,7 +31,7 @@ namespace Mobile.Droid.Norravo.Services
                     colorResourceId = Resource.Color.red_information_warning;
                     break;
 
-                case InformationTypeEnum.Success:
+                case InformationTypeEnum.Error:
                     colorResourceId = Resource.Color.blue_information_success;
                     break;
 

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using Android.Text.Method;
 using Android.Widget;
 using Mobile.Droid.Norravo.Views.BaseViews;
 using Mobile.Droid.Plugin.PhoneSMSSupport;

@@ -2,7 +2,6 @@ using System;
 using System.Timers;
 using Android.App;
 using Android.Graphics;
-using Android.Speech.Tts;
 using Android.Support.V4.Content;
 using Android.Text;
 using Android.Text.Style;

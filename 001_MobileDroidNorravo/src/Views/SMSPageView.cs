@@ -3,7 +3,6 @@ using System.Timers;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Speech.Tts;
 using Android.Support.V4.Content;
 using Android.Text;
 using Android.Text.Style;
