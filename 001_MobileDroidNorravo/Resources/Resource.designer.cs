@@ -36,7 +36,14 @@ namespace Mobile.Droid.Norravo
 
         public partial class Drawable
         {
-            public const int ic_stat_ic_notification = 0x7f040000;
+            public const int ic_activity = 0x7f040000;
+            public const int ic_doctor = 0x7f040001;
+            public const int ic_friend = 0x7f040002;
+            public const int ic_medicines = 0x7f040003;
+            public const int ic_phonecall = 0x7f040004;
+            public const int ic_sms = 0x7f040005;
+            public const int ic_sos = 0x7f040006;
+            public const int ic_stat_ic_notification = 0x7f040007;
         }
 
         public partial class Id
@@ -46,28 +53,41 @@ namespace Mobile.Droid.Norravo
             public const int RTextView = 0x7f050002;
             public const int STextView = 0x7f050003;
             public const int UTextView = 0x7f050004;
-            public const int entryEditText = 0x7f050005;
-            public const int etxtActivityName = 0x7f050006;
-            public const int key_a = 0x7f050007;
-            public const int key_b = 0x7f050008;
-            public const int key_c = 0x7f050009;
-            public const int key_d = 0x7f05000a;
-            public const int key_e = 0x7f05000b;
-            public const int key_f = 0x7f05000c;
-            public const int key_g = 0x7f05000d;
-            public const int key_q = 0x7f05000e;
-            public const int key_r = 0x7f05000f;
-            public const int key_s = 0x7f050010;
-            public const int key_t = 0x7f050011;
-            public const int key_v = 0x7f050012;
-            public const int key_y = 0x7f050013;
-            public const int key_z = 0x7f050014;
-            public const int menuItem_base_back = 0x7f050015;
-            public const int menuItem_base_settings = 0x7f050016;
-            public const int shift = 0x7f050017;
-            public const int toolbar = 0x7f050018;
-            public const int txtReadMore = 0x7f050019;
-            public const int txtStartTime = 0x7f05001a;
+            public const int btnWelcomeActivity = 0x7f050005;
+            public const int btnWelcomeDoctor = 0x7f050006;
+            public const int btnWelcomeFriend = 0x7f050007;
+            public const int btnWelcomeMedicines = 0x7f050008;
+            public const int btnWelcomePhoneCall = 0x7f050009;
+            public const int btnWelcomeSMS = 0x7f05000a;
+            public const int btnWelcomeSOS = 0x7f05000b;
+            public const int chkSettingsDefaultDialer = 0x7f05000c;
+            public const int chkSettingsDefaultLauncher = 0x7f05000d;
+            public const int chkSettingsDefaultSMS = 0x7f05000e;
+            public const int entryEditText = 0x7f05000f;
+            public const int etxtActivityName = 0x7f050010;
+            public const int key_a = 0x7f050011;
+            public const int key_b = 0x7f050012;
+            public const int key_c = 0x7f050013;
+            public const int key_d = 0x7f050014;
+            public const int key_e = 0x7f050015;
+            public const int key_f = 0x7f050016;
+            public const int key_g = 0x7f050017;
+            public const int key_q = 0x7f050018;
+            public const int key_r = 0x7f050019;
+            public const int key_s = 0x7f05001a;
+            public const int key_t = 0x7f05001b;
+            public const int key_v = 0x7f05001c;
+            public const int key_y = 0x7f05001d;
+            public const int key_z = 0x7f05001e;
+            public const int menuItem_base_back = 0x7f05001f;
+            public const int menuItem_base_settings = 0x7f050020;
+            public const int shift = 0x7f050021;
+            public const int toolbar = 0x7f050022;
+            public const int txtReadMore = 0x7f050023;
+            public const int txtSplashAppName = 0x7f050024;
+            public const int txtStartTime = 0x7f050025;
+            public const int txtWelcomeDate = 0x7f050026;
+            public const int txtWelcomeTime = 0x7f050027;
         }
 
         public partial class Layout

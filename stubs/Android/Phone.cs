@@ -62,6 +62,8 @@ namespace StandIn
         public static void Boot(Assembly app, Type resource, string resourceFolder)
         {
             Shutdown();
+            // The app's background loops each keep a pool thread; a phone has threads enough.
+            ThreadPool.SetMinThreads(64, 64);
             App = app;
             Resources = new ResourceTable(resource, resourceFolder);
             ContentResolver = new ContentResolver();
