@@ -45,6 +45,20 @@ namespace Norravo.Tests
         }
 
         /// <summary>
+        /// On the first launch's settings page the person makes the app the default dialer and
+        /// SMS app, allows what it asks for, and goes home.
+        /// </summary>
+        protected static void SetUpAsDefaultApp()
+        {
+            UntilPage("SettingsPageView");
+            Do("tap chkSettingsDefaultDialer");
+            Do("tap chkSettingsDefaultSMS");
+            Phone.Grant(Android.Manifest.Permission.ReadPhoneState, Android.Manifest.Permission.ReadContacts, Android.Manifest.Permission.CallPhone,
+                Android.Manifest.Permission.ReadSms, Android.Manifest.Permission.ReceiveSms, Android.Manifest.Permission.SendSms, "android.permission.WRITE_SMS");
+            GoHome();
+        }
+
+        /// <summary>
         /// From the first launch's settings page back to the home page.
         /// </summary>
         protected static void GoHome()

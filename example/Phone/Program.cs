@@ -26,8 +26,8 @@ namespace Norravo.Example
         /// </summary>
         public static void Boot(string dataFolder)
         {
-            Directory.CreateDirectory(dataFolder);
             // The app's personal folder on the phone, where it keeps Norravo.db.
+            Directory.CreateDirectory(Path.Combine(dataFolder, "Documents"));
             Environment.SetEnvironmentVariable("HOME", dataFolder);
             Preferences.Clear();
             Accelerometer.Reset();

@@ -168,6 +168,13 @@ namespace StandIn
                 throw error is TargetInvocationException t ? t.InnerException : error;
         }
 
+        public static T Run<T>(Func<T> function)
+        {
+            var result = default(T);
+            Run(() => { result = function(); });
+            return result;
+        }
+
         /// <summary>
         /// Waits until the UI thread has nothing left to do and nothing new came for a while.
         /// </summary>
@@ -525,7 +532,7 @@ namespace StandIn
             for (var i = 0; i < view.Children.Count; i++)
             {
                 if (view is ListView)
-                    text.AppendLine($"{new string(' ', childDepth * 2)}[{i}]");
+                    text.AppendLine($"{new string(' ', childDepth * 2)}[{i}]{(view.Children[i].Selected ? " [selected]" : "")}");
                 Describe(view.Children[i], childDepth + (view is ListView ? 1 : 0), text);
             }
         }
