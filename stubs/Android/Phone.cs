@@ -411,6 +411,9 @@ namespace StandIn
         /// </summary>
         public static void ReceiveSms(string from, string text)
         {
+            var received = new Intent(Android.Provider.Telephony.Sms.Intents.SmsReceivedAction);
+            received.Extras.Put("pdus", new[] { Java.Lang.Object.Wrap(Android.Telephony.SmsMessage.ToPdu(from, text)) });
+            SendBroadcast(received);
             if (DefaultSms != PackageName)
             {
                 var values = new ContentValues();

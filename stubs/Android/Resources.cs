@@ -78,6 +78,11 @@ namespace StandIn
 
         private View Create(Context context, XElement element)
         {
+            if (element.Name.LocalName == "include")
+            {
+                var layout = (string)element.Attribute("layout");
+                return Create(context, Load("layout", Value("Layout", layout.Substring(layout.IndexOf('/') + 1))));
+            }
             var type = ViewType(element.Name.LocalName);
             View view;
             try
