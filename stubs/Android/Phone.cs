@@ -523,7 +523,7 @@ namespace StandIn
         {
             var id = view.Id != 0 ? Resources.NameOf("Id", view.Id) : null;
             var shown = view.Visibility == ViewStates.Visible ? "" : " (" + view.Visibility.ToString().ToLowerInvariant() + ")";
-            var content = ViewText(view);
+            var content = ViewText(view)?.Replace("\r\n", " / ").Replace("\n", " / ");
             if (id != null || content != null)
             {
                 var state = view is CompoundButton button ? (button.Checked ? " [x]" : " [ ]") : view.Selected ? " [selected]" : "";
