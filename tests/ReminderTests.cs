@@ -178,6 +178,8 @@ namespace Norravo.Tests
         {
             Phone.Run(() => Mvx.IoCProvider.Resolve<IMedicinesPageService>().SaveMedicineRemindRule(
                 new MedicineRemindRule { MedicineName = "Aspiryna", InvocationTime = DateTime.Today.AddHours(8) }));
+            var untilEight = (DateTime.Now.Hour < 8 ? DateTime.Today : DateTime.Today.AddDays(1)).AddHours(8) - DateTime.Now;
+            Assert.InRange(Assert.Single(Alarms.Alarms).At - Android.OS.SystemClock.ElapsedRealtime(), untilEight.TotalMilliseconds - 5000, untilEight.TotalMilliseconds);
 
             Do("alarm");
             Until(() => Notifications.Shown.Count == 1, "notification");

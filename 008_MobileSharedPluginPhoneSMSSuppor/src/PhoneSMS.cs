@@ -84,7 +84,7 @@ namespace Mobile.Shared.Plugin.PhoneSMSSupport.Model
 			var dt = new DateTime(1970, 1, 1);
 			// Shifts UTC to local time using today's offset, so dates on the other side of a
 			// daylight saving change can be an hour off.
-			var timeZoneOffset = DateTime.Now - DateTime.UtcNow;
+			var timeZoneOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
 			return dt + timeSpan + timeZoneOffset;
 		}
 
