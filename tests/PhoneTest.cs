@@ -25,6 +25,7 @@ namespace Norravo.Tests
         public void Dispose()
         {
             Phone.Shutdown();
+            try { Directory.Delete(_data, true); } catch (IOException) { }
         }
 
         protected static string Do(string line) => Start.Execute(line);

@@ -131,7 +131,8 @@ namespace Norravo.Example
     {
         public static void Main()
         {
-            Start.Boot(Path.Combine(Path.GetTempPath(), "norravo-phone-" + Guid.NewGuid().ToString("N")));
+            var dataFolder = Path.Combine(Path.GetTempPath(), "norravo-phone-" + Guid.NewGuid().ToString("N"));
+            Start.Boot(dataFolder);
             Console.WriteLine(Phone.Screen());
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -147,6 +148,7 @@ namespace Norravo.Example
                 }
             }
             Phone.Shutdown();
+            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
         }
     }
 }
