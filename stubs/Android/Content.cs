@@ -11,8 +11,7 @@ namespace Android.Content
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
-        ClearTop = 0x04000000,
-        SingleTop = 0x20000000
+        ClearTop = 0x04000000
     }
 
     public class Intent : Java.Lang.Object
@@ -154,8 +153,6 @@ namespace Android.Content
     public static class ContentUris
     {
         public static Net.Uri WithAppendedId(Net.Uri contentUri, long id) => Net.Uri.Parse(contentUri.ToString().TrimEnd('/') + "/" + id);
-
-        public static long ParseId(Net.Uri uri) => long.Parse(uri.LastPathSegment);
     }
 }
 

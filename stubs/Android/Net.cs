@@ -62,8 +62,6 @@ namespace Android.OS
                 _values[pair.Key] = pair.Value;
         }
 
-        public IEnumerable<string> KeySet() => _values.Keys;
-
         public Java.Lang.Object Get(string key) => _values.TryGetValue(key, out var value) ? Java.Lang.Object.Wrap(value) : null;
 
         public string GetString(string key) => _values.TryGetValue(key, out var value) ? value as string : null;

@@ -43,7 +43,6 @@ namespace StandIn
         public static Call CurrentCall { get; private set; }
         public static string LastCall { get; private set; }
         public static List<string> SentSms { get; } = new List<string>();
-        public static TextWriterLog Log { get; } = new TextWriterLog();
 
         public static Activity Top
         {
@@ -113,7 +112,7 @@ namespace StandIn
                 }
                 catch (Exception e)
                 {
-                    Log.Write("FATAL EXCEPTION: main " + (e is TargetInvocationException t ? t.InnerException : e));
+                    Console.Error.WriteLine("FATAL EXCEPTION: main " + (e is TargetInvocationException t ? t.InnerException : e));
                 }
                 finally
                 {
@@ -577,24 +576,5 @@ namespace StandIn
     public class ActivityNotFoundException : Exception
     {
         public ActivityNotFoundException(string message) : base(message) { }
-    }
-
-    /// <summary>
-    /// What the phone's log gets, such as a crash of the UI thread.
-    /// </summary>
-    public class TextWriterLog
-    {
-        private readonly List<string> _lines = new List<string>();
-
-        public IReadOnlyList<string> Lines
-        {
-            get { lock (_lines) return _lines.ToList(); }
-        }
-
-        public void Write(string line)
-        {
-            lock (_lines) _lines.Add(line);
-            Console.Error.WriteLine(line);
-        }
     }
 }

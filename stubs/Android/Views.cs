@@ -157,10 +157,6 @@ namespace Android.Views
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         protected ViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public void AddView(View child) => Children.Add(child);
-
-        public void RemoveAllViews() => Children.Clear();
     }
 
     public class Window : Java.Lang.Object

@@ -71,11 +71,6 @@ namespace Android.Widget
         }
     }
 
-    public class EditText : TextView
-    {
-        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class CheckedTextView : TextView
     {
         public CheckedTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -175,29 +170,9 @@ namespace Android.Widget
         public string Source { get; set; }
     }
 
-    public class ImageButton : ImageView
-    {
-        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class FrameLayout : ViewGroup
-    {
-        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class ScrollView : ViewGroup
-    {
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ListView : ViewGroup

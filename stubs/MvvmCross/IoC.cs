@@ -21,7 +21,6 @@ namespace MvvmCross.IoC
         void RegisterSingleton<TInterface>(TInterface instance) where TInterface : class;
         void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
         void LazyConstructAndRegisterSingleton(Type interfaceType, Type implementationType);
-        bool CanResolve(Type type);
         T Resolve<T>() where T : class;
         object Resolve(Type type);
         object IoCConstruct(Type type);
@@ -56,11 +55,6 @@ namespace MvvmCross.IoC
         {
             var instance = new Lazy<object>(() => IoCConstruct(implementationType));
             lock (_factories) _factories[interfaceType] = () => instance.Value;
-        }
-
-        public bool CanResolve(Type type)
-        {
-            lock (_factories) return _factories.ContainsKey(type);
         }
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));

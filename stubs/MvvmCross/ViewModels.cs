@@ -99,14 +99,11 @@ namespace MvvmCross.ViewModels
 
     public interface IMvxAppStart
     {
-        Type ViewModelType { get; }
         void Start();
     }
 
     public class MvxAppStart<TViewModel> : IMvxAppStart where TViewModel : IMvxViewModel
     {
-        public Type ViewModelType => typeof(TViewModel);
-
         public void Start()
         {
             Mvx.IoCProvider.Resolve<Navigation.IMvxNavigationService>().Navigate<TViewModel>();

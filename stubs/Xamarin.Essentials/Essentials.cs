@@ -73,8 +73,6 @@ namespace Xamarin.Essentials
 
         public static void Start(SensorSpeed sensorSpeed) => IsMonitoring = true;
 
-        public static void Stop() => IsMonitoring = false;
-
         /// <summary>
         /// A new reading from the sensor; raised only while monitoring, as on a device.
         /// </summary>
