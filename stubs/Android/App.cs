@@ -110,8 +110,6 @@ namespace Android.App
 
         public MenuInflater MenuInflater => new MenuInflater();
 
-        public bool IsFinishing { get; private set; }
-
         /// <summary>
         /// The views of the page, the content view's tree.
         /// </summary>
@@ -156,7 +154,6 @@ namespace Android.App
 
         public void Finish()
         {
-            IsFinishing = true;
             Phone.Finish(this);
         }
 

@@ -17,8 +17,6 @@ namespace Android.Content
         private readonly List<Dictionary<string, object>> _sms = new List<Dictionary<string, object>>();
         private long _lastId;
 
-        public int NotifyCount { get; private set; }
-
         /// <summary>
         /// Rows of the provider the URI names: the phone numbers of the contacts, or the SMS of one
         /// box (content://sms/inbox, sent, draft) or of all of them.
@@ -70,7 +68,7 @@ namespace Android.Content
             }
         }
 
-        public void NotifyChange(Net.Uri uri, ContentObserver observer) => NotifyCount++;
+        public void NotifyChange(Net.Uri uri, ContentObserver observer) { }
 
         /// <summary>
         /// The provider's own list for the URI, and the rows of it that the URI selects.
