@@ -18,7 +18,7 @@ namespace Norravo.Tests
         }
 
         [Fact]
-        public void DialerCallsTheTypedNumberWithItsPrefixUpToFifteenCharacters()
+        public void DialerCallsTheTypedNumberAsDialingWithItsPrefixUpToFifteenCharacters()
         {
             Do("tap btnWelcomePhoneCall");
             UntilPage("PhoneCallDialerPageView");
@@ -29,6 +29,10 @@ namespace Norravo.Tests
             Do("tap btnDialerCall");
             Until(() => Phone.LastCall == "+48600100200", "call placed");
             UntilPage("PhoneCallDuringCallPageView");
+            Until(() => Phone.Top.Title == "POŁĄCZENIE" && View<TextView>("txtCallState").Text == "Wybieranie numeru"
+                && View<Button>("btnCallAccept").Visibility == ViewStates.Gone && View<Button>("btnCallCancel").Text == "ANULUJ", "outgoing call");
+            Do("answer");
+            Until(() => Phone.Top.Title == "TRWA ROZMOWA", "answered call");
             Do("hangup");
 
             UntilPage("PhoneCallDialerPageView");

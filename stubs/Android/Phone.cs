@@ -177,7 +177,7 @@ namespace StandIn
         /// <summary>
         /// Waits until the UI thread has nothing left to do and nothing new came for a while.
         /// </summary>
-        public static void Idle(int quietMilliseconds = 150)
+        public static void Idle(int quietMilliseconds = 300)
         {
             var deadline = DateTime.UtcNow.AddSeconds(10);
             var quietSince = DateTime.UtcNow;
@@ -447,13 +447,19 @@ namespace StandIn
         }
 
         /// <summary>
-        /// An outgoing call; the default dialer's in-call service shows it.
+        /// An outgoing call; the default dialer's in-call service gets it while it connects, and
+        /// then hears that it is dialing, after the page that the service starts.
         /// </summary>
         public static void PlaceCall(string number)
         {
             LastCall = number;
-            CurrentCall = new Call(number, CallState.Dialing);
-            InCallUi()?.OnCallAdded(CurrentCall);
+            var call = CurrentCall = new Call(number, CallState.Connecting);
+            InCallUi()?.OnCallAdded(call);
+            Post(() =>
+            {
+                if (call.State == CallState.Connecting)
+                    call.SetState(CallState.Dialing);
+            });
         }
 
         public static void Ring(string number) => Run(() =>

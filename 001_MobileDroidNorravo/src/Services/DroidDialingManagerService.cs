@@ -46,7 +46,7 @@ namespace Mobile.Droid.Norravo.Services
         }
 
         /// <summary>
-        /// After one second, vibrates every second while the state is still None; the loop ends
+        /// After one second, vibrates every second while the state is still Ringing; the loop ends
         /// only once a state change arrives.
         /// </summary>
         public void Vibrate() => Task.Run(() =>
