@@ -455,11 +455,7 @@ namespace StandIn
             LastCall = number;
             var call = CurrentCall = new Call(number, CallState.Connecting);
             InCallUi()?.OnCallAdded(call);
-            Post(() =>
-            {
-                if (call.State == CallState.Connecting)
-                    call.SetState(CallState.Dialing);
-            });
+            Post(() => call.SetState(CallState.Dialing));
         }
 
         public static void Ring(string number) => Run(() =>
