@@ -170,7 +170,9 @@ namespace Norravo.Tests
             Do("tap btnMedicineSave");
             UntilPage("MedicinesListPageView");
             var second = Assert.Single(Alarms.Alarms).At;
-            Assert.InRange(second - first, 4 * 60 * 1000, 6 * 60 * 1000);
+            // Five minutes later, or a day less when only the first time has passed today.
+            var day = 24 * 3600 * 1000L;
+            Assert.InRange(((second - first) % day + day) % day, 4 * 60 * 1000, 6 * 60 * 1000);
         }
 
         [Fact]

@@ -67,23 +67,32 @@ namespace MvvmCross.Binding.BindingContext
 
         public void Detach()
         {
-            foreach (var hooked in _hooked)
-                hooked.PropertyChanged -= OnPropertyChanged;
-            _hooked.Clear();
+            lock (_hooked)
+            {
+                foreach (var hooked in _hooked)
+                    hooked.PropertyChanged -= OnPropertyChanged;
+                _hooked.Clear();
+            }
         }
 
+        /// <summary>
+        /// View models change their properties from any thread, so one hook runs at a time.
+        /// </summary>
         private void Hook()
         {
-            Detach();
-            var current = _source;
-            for (var i = 0; i < _path.Length && current != null; i++)
+            lock (_hooked)
             {
-                if (current is INotifyPropertyChanged notify)
+                Detach();
+                var current = _source;
+                for (var i = 0; i < _path.Length && current != null; i++)
                 {
-                    notify.PropertyChanged += OnPropertyChanged;
-                    _hooked.Add(notify);
+                    if (current is INotifyPropertyChanged notify)
+                    {
+                        notify.PropertyChanged += OnPropertyChanged;
+                        _hooked.Add(notify);
+                    }
+                    current = current.GetType().GetProperty(_path[i])?.GetValue(current);
                 }
-                current = current.GetType().GetProperty(_path[i])?.GetValue(current);
             }
         }
 
