@@ -15,6 +15,7 @@ namespace Norravo.Tests
             Assert.Equal("+48", new PhoneContact { Number = "600100200" }.PrefixNumber);
             Assert.Equal("+48", new PhoneContact().PrefixNumber);
             Assert.Equal("+48 600100200", new PhoneContact { Number = "600100200" }.DisplayPhoneNumber);
+            Assert.Equal("+48600100200", new PhoneContact { Number = "+48600100200" }.DisplayPhoneNumber);
 
             var entry = new EntryPhoneContact();
             Assert.Equal("+48", entry.PhoneNumber);

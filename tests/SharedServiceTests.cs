@@ -121,7 +121,7 @@ namespace Norravo.Tests
             Assert.Equal(DialingCallStateTranslation.DisconnectButtonCaption, service.GetCancelButtonTranlation(DialingCallStateEnum.Holding));
             Assert.Null(service.GetCancelButtonTranlation(DialingCallStateEnum.Disconnected));
             Assert.False(service.GetCancelButtonVisibility(DialingCallStateEnum.Disconnected));
-            Assert.True(service.GetCancelButtonVisibility(DialingCallStateEnum.New));
+            Assert.False(service.GetCancelButtonVisibility(DialingCallStateEnum.New));
 
             Assert.Equal(DialingCallStateTranslation.OutcomingCallPageCaption, service.GetWindowTextTranslation(DialingCallStateEnum.Connecting));
             Assert.Equal(DialingCallStateTranslation.IncomingCallPageCaption, service.GetWindowTextTranslation(DialingCallStateEnum.Ringing));

@@ -147,10 +147,9 @@ namespace Mobile.Shared.Norravo.Model.Enumerators
         ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_TEXT_MASK,
 
         /// <summary>
-        /// The T format specifier applies to the argument passed in; the value type decides how it
-        /// is rendered.
+        /// {0} receives the number of seconds left.
         /// </summary>
-        [Description("ZA {0:T} SEKUND WYSYŁAM ALARM")]
+        [Description("ZA {0} SEKUND WYSYŁAM ALARM")]
         ACTIVITY_REMINDER_SEND_ALARM_TEXT_MASK,
 
         [Description("PRZYJMIJ LEKI")]

@@ -65,8 +65,12 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Model
         {
             get
             {
-                // Number is appended whole, so a number that already carries its prefix shows it
-                // twice, e.g. "+48 +48123456789".
+                // A number that already carries its prefix is shown as it is, e.g. "+48123456789".
+                if (this.Number != null && this.Number.StartsWith(this.PrefixNumber))
+                {
+                    return this.Number;
+                }
+
                 return this.PrefixNumber + " " + this.Number;
             }
         }

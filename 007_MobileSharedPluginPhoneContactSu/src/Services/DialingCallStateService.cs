@@ -116,11 +116,11 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Services
         /// <returns>Widoczność przycisku anulacji.</returns>
         public bool GetCancelButtonVisibility(DialingCallStateEnum state)
         {
-            // New is not listed, so the cancel button shows for it even though
-            // GetCancelButtonTranlation returns null for New. Keep the two methods in step when
-            // adding states.
+            // The states for which GetCancelButtonTranlation has no caption hide the button. Keep
+            // the two methods in step when adding states.
             switch (state)
             {
+                case DialingCallStateEnum.New:
                 case DialingCallStateEnum.Disconnected:
                 case DialingCallStateEnum.Disconnecting:
                 case DialingCallStateEnum.SelectPhoneAccount:
