@@ -62,6 +62,7 @@ namespace Norravo.Tests
             Do("tap btnDialerContacts");
             Until(() => Page == "PhoneCallContactsPageView" && View<ImageView>("imgContactFavourite", 0)?.Source == "@mipmap/favorite_yes"
                 && View<ImageView>("imgContactFavourite", 1)?.Source == "@mipmap/favorite_no", "star after reload");
+            Assert.Equal(0, Phone.ContentResolver.OpenCursors);
 
             Do("tap lstPhoneCallContacts 1");
             Do("tap btnPhoneCallContactsCall");
@@ -120,6 +121,7 @@ namespace Norravo.Tests
 
             Do("call 700800900");
             Until(() => Page == "PhoneCallDuringCallPageView" && View<TextView>("txtCallName").Text == "Nieznany", "unknown caller");
+            Assert.Equal(0, Phone.ContentResolver.OpenCursors);
         }
     }
 }

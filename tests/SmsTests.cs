@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Views;
 using Android.Widget;
+using Mobile.Shared.Plugin.PhoneSMSSupport.Model;
+using MvvmCross;
 using Norravo.Example;
 using StandIn;
 using Xunit;
@@ -25,6 +27,7 @@ namespace Norravo.Tests
             var cursor = Phone.ContentResolver.Query(Android.Net.Uri.Parse("content://sms/" + box), new[] { "address", "body", "read" }, null, null, null);
             while (cursor.MoveToNext())
                 rows.Add((cursor.GetString(0), cursor.GetString(1), cursor.GetString(2)));
+            cursor.Close();
             return rows;
         }
 
@@ -39,6 +42,7 @@ namespace Norravo.Tests
             UntilPage("SMSListPageView");
             Until(() => Texts("txtSMSName").SequenceEqual(new[] { "Anna Nowak", "700800900" }), "two conversations, newest first");
             Assert.Equal(new[] { "Druga wiadomość od Anny, dł...", "Reklama" }, Texts("txtSMSMessage"));
+            Assert.Equal(0, Phone.ContentResolver.OpenCursors);
         }
 
         [Fact]
@@ -82,6 +86,10 @@ namespace Norravo.Tests
             Assert.Equal(new[] { "600100200: ala" }, Phone.SentSms);
             Assert.Equal(new[] { ("600100200", "ala", "1") }, Stored("sent"));
             Until(() => Texts("txtSMSMessage").SequenceEqual(new[] { "ala" }), "reply listed");
+
+            var longText = string.Join(" ", Enumerable.Repeat("Dzień dobry,", 20));
+            Assert.True(Phone.Run(() => Mvx.IoCProvider.Resolve<IPhoneSMSService>().SendSms(longText, "600100200", out _)));
+            Assert.Equal("600100200: " + longText, Phone.SentSms.Last());
         }
 
         [Fact]

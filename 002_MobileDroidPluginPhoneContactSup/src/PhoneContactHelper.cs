@@ -37,6 +37,10 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
                 // On any failure the caller gets an empty list, never a partial one.
                 return new List<IPhoneContact>();
             }
+            finally
+            {
+                phones.Close();
+            }
             return returnValue;
         }
 
@@ -79,6 +83,10 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
             {
                 // Failure and no match both return null, so callers cannot tell them apart.
                 return null;
+            }
+            finally
+            {
+                phones.Close();
             }
             return null;
         }
@@ -150,6 +158,10 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
             catch (Exception ex)
             {
                 return null;
+            }
+            finally
+            {
+                phones.Close();
             }
 
             return returnValue;

@@ -68,6 +68,7 @@ namespace Mobile.Droid.Plugin.PhoneSMSSupport
                     catch (Exception) { }
                 } while (cursor.MoveToNext());
             }
+            cursor.Close();
             return allSms;
         }
 
@@ -126,8 +127,9 @@ namespace Mobile.Droid.Plugin.PhoneSMSSupport
         public static void SendSms(Context context, string messageText, string destinationAddress)
         {
             // Sends without sent or delivery intents, so no confirmation is tracked; the insert
-            // below runs once this call returns, regardless of actual delivery.
-            SmsManager.Default.SendTextMessage(destinationAddress, null, messageText, null, null);
+            // below runs once this call returns, regardless of actual delivery. A text longer
+            // than one SMS is divided into parts that the receiver joins again.
+            SmsManager.Default.SendMultipartTextMessage(destinationAddress, null, SmsManager.Default.DivideMessage(messageText), null, null);
 
             var values = new ContentValues();
             values.Put("address", destinationAddress);

@@ -41,6 +41,7 @@ namespace Android.Database
         int GetColumnIndex(string columnName);
         string GetColumnName(int columnIndex);
         string GetString(int columnIndex);
+        void Close();
     }
 
     public class ContentObserver : Java.Lang.Object

@@ -16,6 +16,12 @@ namespace Android.Content
         private readonly List<Dictionary<string, object>> _contacts = new List<Dictionary<string, object>>();
         private readonly List<Dictionary<string, object>> _sms = new List<Dictionary<string, object>>();
         private long _lastId;
+        private int _openCursors;
+
+        /// <summary>
+        /// Cursors given out and not closed yet; each holds a window of the provider's rows.
+        /// </summary>
+        public int OpenCursors => _openCursors;
 
         /// <summary>
         /// Rows of the provider the URI names: the phone numbers of the contacts, or the SMS of one
@@ -28,7 +34,8 @@ namespace Android.Content
                 Rows(uri, out _, out var id, out var selected);
                 var rows = selected.Where(r => id == null || Equals(r["_id"], id)).ToList();
                 var columns = projection ?? rows.SelectMany(r => r.Keys).Distinct().ToArray();
-                return new MemoryCursor(columns, rows.Select(r => columns.Select(c => r.TryGetValue(c, out var v) ? v : null).ToArray()).ToList());
+                _openCursors++;
+                return new MemoryCursor(this, columns, rows.Select(r => columns.Select(c => r.TryGetValue(c, out var v) ? v : null).ToArray()).ToList());
             }
         }
 
@@ -94,14 +101,27 @@ namespace Android.Content
 
         private class MemoryCursor : Java.Lang.Object, ICursor
         {
+            private readonly ContentResolver _resolver;
             private readonly string[] _columns;
             private readonly List<object[]> _rows;
             private int _position = -1;
+            private bool _closed;
 
-            public MemoryCursor(string[] columns, List<object[]> rows)
+            public MemoryCursor(ContentResolver resolver, string[] columns, List<object[]> rows)
             {
+                _resolver = resolver;
                 _columns = columns;
                 _rows = rows;
+            }
+
+            public void Close()
+            {
+                lock (_resolver._sync)
+                {
+                    if (!_closed)
+                        _resolver._openCursors--;
+                    _closed = true;
+                }
             }
 
             public int Count => _rows.Count;

@@ -52,17 +52,50 @@ namespace Android.Provider
 
 namespace Android.Telephony
 {
+    /// <summary>
+    /// One SMS of the stand-in network holds 160 characters; a longer text goes as parts of 153.
+    /// </summary>
     public class SmsManager : Java.Lang.Object
     {
+        private const int SingleLength = 160;
+        private const int PartLength = 153;
+
         public static SmsManager Default { get; } = new SmsManager();
 
+        /// <summary>
+        /// The network refuses a text longer than one SMS, so it is not delivered.
+        /// </summary>
         public void SendTextMessage(string destinationAddress, string scAddress, string text, App.PendingIntent sentIntent, App.PendingIntent deliveryIntent)
         {
             if (string.IsNullOrEmpty(destinationAddress))
                 throw new ArgumentException("Invalid destinationAddress");
             if (string.IsNullOrEmpty(text))
                 throw new ArgumentException("Invalid message body");
-            Phone.SmsSent(destinationAddress, text);
+            if (text.Length <= SingleLength)
+                Phone.SmsSent(destinationAddress, text);
+        }
+
+        public IList<string> DivideMessage(string text)
+        {
+            if (text.Length <= SingleLength)
+                return new List<string> { text };
+            return Enumerable.Range(0, (text.Length + PartLength - 1) / PartLength)
+                .Select(i => text.Substring(i * PartLength, Math.Min(PartLength, text.Length - i * PartLength))).ToList();
+        }
+
+        /// <summary>
+        /// The parts travel as one message, which the receiving phone joins again.
+        /// </summary>
+        public void SendMultipartTextMessage(string destinationAddress, string scAddress, IList<string> parts, IList<App.PendingIntent> sentIntents, IList<App.PendingIntent> deliveryIntents)
+        {
+            if (parts == null || parts.Count == 0)
+                throw new ArgumentException("Invalid message body");
+            if (parts.Count == 1)
+                SendTextMessage(destinationAddress, scAddress, parts[0], null, null);
+            else if (string.IsNullOrEmpty(destinationAddress))
+                throw new ArgumentException("Invalid destinationAddress");
+            else
+                Phone.SmsSent(destinationAddress, string.Concat(parts));
         }
     }
 
