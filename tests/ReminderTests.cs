@@ -4,6 +4,7 @@ using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Widget;
+using Mobile.Droid.Norravo.Receivers;
 using Mobile.Droid.Norravo.Views;
 using Mobile.Shared.Norravo.Model.DataView;
 using Mobile.Shared.Norravo.Model.ModuleInterfaces;
@@ -151,6 +152,18 @@ namespace Norravo.Tests
             Until(() => Page == "DoctorVisitReminderPageView" && Text("txtDoctorReminderDoctor") == "dr Nowak", "reminder page");
             Assert.StartsWith("Przychodnia", Text("txtDoctorReminderDetails"));
             Assert.Equal("WIZYTA U LEKARZA", Text("txtDoctorReminderMessage"));
+
+            Phone.Run(() => new DoctorMeetingRemindRuleBroadcastReceiver().OnReceive(Application.Context, new Intent()));
+            Phone.Run(() =>
+            {
+                var service = Mvx.IoCProvider.Resolve<IDoctorPageService>();
+                service.SaveDoctorMeetingRemindRule(new DoctorMeetingRemindRule { Location = "Szpital", Doctor = "dr Kowal", InvocationDateTime = DateTime.Now.AddHours(3) });
+                service.SaveDoctorMeetingRemindRule(new DoctorMeetingRemindRule { Location = "Szpital", Doctor = "dr Lis", InvocationDateTime = DateTime.Now.AddHours(4) });
+            });
+            Do("alarm");
+            Do("alarm");
+            Do("open 0");
+            Until(() => Page == "DoctorVisitReminderPageView" && Text("txtDoctorReminderDoctor") == "dr Lis", "the latest reminder's page");
         }
 
         [Fact]
@@ -194,6 +207,12 @@ namespace Norravo.Tests
 
             Do("alarm");
             Until(() => Notifications.Shown.Count == 1 && Alarms.Alarms.Count == 1, "fired again");
+
+            Phone.Run(() => Mvx.IoCProvider.Resolve<IMedicinesPageService>().SaveMedicineRemindRule(
+                new MedicineRemindRule { MedicineName = "Witamina", InvocationTime = DateTime.Now.AddHours(1) }));
+            Do("alarm");
+            Do("open 0");
+            Until(() => Page == "MedicinesReminderPageView" && Text("txtMedicinesReminderName") == "Witamina", "the latest reminder's page");
         }
 
         [Fact]
@@ -201,8 +220,11 @@ namespace Norravo.Tests
         {
             Do("tap btnWelcomeMedicines");
             Do("tap btnMedicinesAdd");
+            Do("tap txtReadMore");
+            Do("tap btnMedicineIncrease");
             Do("tap txtMedicineName");
             UntilPage("EntryTextPageView");
+            var entryPage = Phone.Run(() => (EntryTextPageView)Phone.Top);
 
             Start.Tap("key_a");
             Start.Tap("key_a");
@@ -214,13 +236,16 @@ namespace Norravo.Tests
             Until(() => Text("entryEditText") == "ąa", "typed text");
 
             Do("tap btnEntryCommit");
-            Until(() => Page == "MedicinesAddOrEditPageView" && Text("txtMedicineName") == "ąa", "committed");
+            Until(() => Page == "MedicinesAddOrEditPageView" && Text("txtMedicineName") == "ąa" && Text("txtReadMore") == "05", "committed, time kept");
 
             Do("tap txtMedicineName");
             UntilPage("EntryTextPageView");
             Do("tap key_b");
             Do("menu menuItem_base_back");
-            Until(() => Page == "MedicinesAddOrEditPageView" && Text("txtMedicineName") == "", "discarded");
+            Until(() => Page == "MedicinesAddOrEditPageView" && Text("txtMedicineName") == "ąa", "discarded");
+
+            Phone.Finish(entryPage);
+            Until(() => !entryPage._timer.Enabled, "the system ends the left page and its cursor blink");
         }
     }
 }

@@ -59,6 +59,12 @@ namespace Norravo.Tests
             Until(() => Texts("txtSMSThreadMessage").SequenceEqual(new[] { "Druga", "Pierwsza" }), "thread newest first");
             Assert.StartsWith("Anna Nowak [", View<TextView>("txtSMSReadContact").Text);
             Assert.Equal(new[] { "1", "1", "0" }, Stored("inbox").Select(r => r.Read));
+
+            Do("menu menuItem_base_back");
+            UntilPage("SMSListPageView");
+            Do("sms 600100200 Trzecia");
+            Phone.Idle(300);
+            Assert.Equal("0", Stored("inbox").Last().Read);
         }
 
         [Fact]
@@ -104,6 +110,10 @@ namespace Norravo.Tests
             Assert.Equal(new[] { ("600100200", "Cześć", "0") }, Stored("inbox"));
             Until(() => Texts("txtSMSName").SequenceEqual(new[] { "Anna Nowak" }), "list refreshed");
             Assert.Equal(ViewStates.Visible, View<TextView>("txtSMSUnread").Visibility);
+
+            var longText = string.Join(" ", Enumerable.Repeat("Dzień dobry,", 20));
+            Do("sms 600100200 " + longText);
+            Assert.Equal(("600100200", longText, "0"), Stored("inbox").Last());
         }
 
         [Fact]

@@ -1,10 +1,16 @@
 using System;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using Android.App;
+using Android.Runtime;
 using Android.Widget;
+using Mobile.Droid.Norravo.CustomWidgets;
 using Mobile.Droid.Norravo.Services;
 using Mobile.Shared.Norravo.Model.Enumerators;
+using Mobile.Shared.Norravo.ViewModel.Welcome;
 using Norravo.Example;
 using StandIn;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace Norravo.Tests
@@ -28,7 +34,22 @@ namespace Norravo.Tests
             UntilPage("WelcomePageView");
             Phone.Idle(500);
             Assert.Equal("WelcomePageView", Page);
+
+            Phone.Run(() => new CustomImageButton(IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
+            Phone.Run(() => new CustomKeyboardButton(IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
+
+            var clockPage = NewWelcomePage();
+            for (var i = 0; i < 30 && clockPage.IsAlive; i++)
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Thread.Sleep(100);
+            }
+            Assert.False(clockPage.IsAlive, "a welcome page nothing holds is collected");
         }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference NewWelcomePage() => new WeakReference(new MvxWelcomePage());
 
         [Fact]
         public void DefaultAppButtonsChangeWhatTheSettingsPageShows()
@@ -43,6 +64,11 @@ namespace Norravo.Tests
             Assert.False(View<CheckBox>("chkSettingsDefaultDialer").Checked);
             Assert.Equal(Phone.PackageName, Phone.DefaultSms);
             Assert.Equal(Phone.PackageName, Phone.DefaultHome);
+
+            Preferences.Set("foreign_sms_name", string.Empty);
+            Do("tap chkSettingsDefaultSMS");
+            Until(() => !View<CheckBox>("chkSettingsDefaultSMS").Checked, "SMS app given back");
+            Assert.Equal(Phone.SystemSms, Phone.DefaultSms);
         }
 
         [Fact]

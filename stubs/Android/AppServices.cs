@@ -121,7 +121,8 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Fires the next alarm: the clock moves on to its time and its intent is sent.
+        /// Fires the next alarm: the clock moves on to its time and its intent is sent. Nothing
+        /// holds the pending intent of a fired alarm any more, so the system forgets it.
         /// </summary>
         public bool FireNext()
         {
@@ -134,6 +135,7 @@ namespace Android.App
                 _alarms.Remove(next);
             }
             OS.SystemClock.Offset += Math.Max(0, next.At - OS.SystemClock.ElapsedRealtime());
+            next.Operation.Cancel();
             next.Operation.Send();
             return true;
         }

@@ -410,8 +410,10 @@ namespace StandIn
         /// </summary>
         public static void ReceiveSms(string from, string text)
         {
+            // A text longer than one SMS comes as several parts.
+            var pdus = Android.Telephony.SmsManager.Default.DivideMessage(text).Select(part => Java.Lang.Object.Wrap(Android.Telephony.SmsMessage.ToPdu(from, part))).ToArray();
             var received = new Intent(Android.Provider.Telephony.Sms.Intents.SmsReceivedAction);
-            received.Extras.Put("pdus", new[] { Java.Lang.Object.Wrap(Android.Telephony.SmsMessage.ToPdu(from, text)) });
+            received.Extras.Put("pdus", pdus);
             SendBroadcast(received);
             if (DefaultSms != PackageName)
             {
@@ -422,7 +424,7 @@ namespace StandIn
                 return;
             }
             var intent = new Intent(Android.Provider.Telephony.Sms.Intents.SmsDeliverAction);
-            intent.Extras.Put("pdus", new[] { Java.Lang.Object.Wrap(Android.Telephony.SmsMessage.ToPdu(from, text)) });
+            intent.Extras.Put("pdus", pdus);
             intent.Extras.PutString("format", "3gpp");
             SendBroadcast(intent);
         }
@@ -562,7 +564,7 @@ namespace StandIn
                 var found = new List<ResolveInfo>();
                 if (intent.Action == Intent.ActionDial)
                     found.Add(Info(SystemDialer));
-                if (intent.Action == Intent.CategoryAppMessaging)
+                if (intent.Categories.Contains(Intent.CategoryAppMessaging))
                     found.Add(Info(SystemSms));
                 found.AddRange(AppTypes<Activity>().Where(t => Matches(t, intent)).Select(t => Info(PackageName)));
                 return found;

@@ -93,7 +93,8 @@ namespace Mobile.Droid.Norravo.CustomWidgets
 
         protected internal virtual void OnInit(Context context, IAttributeSet set)
         {
-            _context = context;
+            // The handle constructor passes no context; the application's context reads the defaults.
+            _context = context ?? Application.Context;
 
             // The image, icon and mode are read from layout attributes. The mode defaults to
             // image-left-of-text.

@@ -66,7 +66,8 @@ namespace Mobile.Droid.Norravo.CustomWidgets
         /// </summary>
         protected internal virtual void OnInit(Context context, IAttributeSet set)
         {
-            _context = context;
+            // The handle constructor passes no context; the application's context reads the defaults.
+            _context = context ?? Application.Context;
 
             var colorKeyboardButtonText = new Color(ContextCompat.GetColor(_context, Resource.Color.keyboardButtonText));
             var colorKeyboardButtonShiftedText = new Color(ContextCompat.GetColor(_context, Resource.Color.keyboardButtonShiftText));
@@ -120,14 +121,14 @@ namespace Mobile.Droid.Norravo.CustomWidgets
                 var centerLeftLeft = (int) (bounds.Right/3.0);
                 var centerLeftRight = centerLeftLeft*2;
 
-                // The baseline is the vertical middle plus half the text height, which centres the
-                // glyphs. It uses the paint's size from before the reset below.
-                var baseline = (int) (bounds.Bottom/2.0) +
-                               (int) Math.Abs((_paintForTextClick.Descent() + _paintForTextClick.Ascent()) /2.0);
-
                 // The main text is half the key height. For example, a 100 px tall key gets 50 px
                 // text.
                 _paintForTextClick.TextSize = _paintForTextShiftedClick.TextSize = bounds.Bottom / 2;
+
+                // The baseline is the vertical middle plus half the text height, which centres the
+                // glyphs at the size just set.
+                var baseline = (int) (bounds.Bottom/2.0) +
+                               (int) Math.Abs((_paintForTextClick.Descent() + _paintForTextClick.Ascent()) /2.0);
 
                 // When only one of the pair is set, it is centred. When both are set, they are
                 // drawn side by side.

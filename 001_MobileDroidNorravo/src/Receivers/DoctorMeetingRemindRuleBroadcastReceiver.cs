@@ -84,9 +84,12 @@ namespace Mobile.Droid.Norravo.Receivers
         {
             Intent intent = GetPendingIntent(context, i);
 
-                // Request code 0 is shared by all reminders, so an existing pending intent is
-                // reused for a new notification.
-                PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intent, PendingIntentFlags.OneShot);
+            // A broadcast with no valid visit id shows nothing.
+            if (intent == null) return;
+
+                // Request code 0 is shared by all reminders, so the existing pending intent is
+                // reused and its extras are replaced with the new visit's.
+                PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
                 NotificationManager notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
 
                 NotificationCompat.Builder notificationBuilder = null;

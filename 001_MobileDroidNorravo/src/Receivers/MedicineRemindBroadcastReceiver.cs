@@ -39,9 +39,9 @@ namespace Mobile.Droid.Norravo.Receivers
             // scheduling service so cancel still matches.
             if (!int.TryParse(stringMedicineRemindRule, out int medicineRemindRuleId)) return;
 
-            // This intent carries no rule extra, so the next firing fails id parsing and the daily
-            // chain ends after one repeat.
+            // The rule extra goes along, so the next firing finds its rule again.
             Intent intent = new Intent(context, typeof(MedicineRemindBroadcastReceiver));
+            intent.PutExtra("MedicineRemindRule", stringMedicineRemindRule);
             PendingIntent pendingIntent = PendingIntent.GetBroadcast(context, medicineRemindRuleId, intent, 0);
             AlarmManager alarmManager = (AlarmManager)Android.App.Application.Context.GetSystemService(Context.AlarmService);
             // A fixed 24h from now, so a late delivery pushes every later reminder back too.
@@ -108,9 +108,9 @@ namespace Mobile.Droid.Norravo.Receivers
 
             InitializeNextInvocationIntent(context, i);
 
-            // Request code 0 is shared by every medicine rule, so tapping may open the page for an
-            // earlier rule.
-            PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intent, PendingIntentFlags.OneShot);
+            // Request code 0 is shared by every medicine rule, so the existing pending intent is
+            // reused and its extras are replaced with this rule's.
+            PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
             NotificationManager notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
 
             NotificationCompat.Builder notificationBuilder = null;

@@ -48,11 +48,11 @@ namespace Mobile.Droid.Norravo.Services
 
         public override void OnCallRemoved(Call call)
         {
-            // CurrentCall is cleared even if a different call is still active.
+            // CurrentCall is cleared only when it is the call that ended.
             base.OnCallRemoved(call);
 
             call.UnregisterCallback(this.ObjectCallback);
-            DroidDialingManagerService.CurrentCall = null;
+            if (DroidDialingManagerService.CurrentCall == call) DroidDialingManagerService.CurrentCall = null;
         }
 
         public void ObjectCallback_OnCallStateChanged(object sender, ObjectCallbackEventArgs e)

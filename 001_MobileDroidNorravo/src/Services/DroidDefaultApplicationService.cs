@@ -64,7 +64,7 @@ namespace Mobile.Droid.Norravo.Services
             Android.Content.PM.PackageManager cyreRexAppPackageManager = TopActivity.PackageManager;
             // First messaging app other than ours, in PackageManager order; empty string when none
             // exists.
-            Intent intent = new Intent(Intent.CategoryAppMessaging);
+            Intent intent = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryAppMessaging);
 
             var packages = cyreRexAppPackageManager.QueryIntentActivities(intent, 0)?.ToList();
             var foreigns = packages?.Where(x => x.ActivityInfo != null && x.ActivityInfo.PackageName != ourDefaultSMSAppName)?.ToList();
@@ -135,8 +135,6 @@ namespace Mobile.Droid.Norravo.Services
         {
             var intent = new Intent(Android.Provider.Settings.ActionManageDefaultApps);
 
-            // NewTask is added even though the call goes through StartActivityForResult.
-            intent.AddFlags(Android.Content.ActivityFlags.NewTask);
             TopActivity.StartActivityForResult(intent, 2);
         }
 

@@ -40,6 +40,8 @@ namespace Mobile.Droid.Norravo.Views
         }
 
         private bool isStopped;
+        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        private int runningLoop;
 
         /// <summary>
         /// Each start clears the stop flag and starts a new background loop.
@@ -48,11 +50,12 @@ namespace Mobile.Droid.Norravo.Views
         {
             base.OnStart();
             this.isStopped = false;
+            var loop = ++this.runningLoop;
             Task.Run(() =>
             {
                 // About every second it vibrates for 500 ms and then sleeps 1000 ms, so there is
                 // roughly half a second of silence.
-                while (!this.isStopped)
+                while (!this.isStopped && loop == this.runningLoop)
                 {
                     Vibration.Vibrate(500);
                     Thread.Sleep(1000);
@@ -65,6 +68,12 @@ namespace Mobile.Droid.Norravo.Views
                     }
                 }
             });
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            this.isStopped = true;
         }
     }
 }

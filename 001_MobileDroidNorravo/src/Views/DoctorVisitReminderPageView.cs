@@ -19,6 +19,8 @@ namespace Mobile.Droid.Norravo.Views
         /// restarts whenever the page becomes visible again.
         /// </summary>
         private bool isStopped;
+        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        private int runningLoop;
 
         protected override int ContentViewId => Resource.Layout.page_doctor_visit_reminder_page;
 
@@ -45,11 +47,12 @@ namespace Mobile.Droid.Norravo.Views
             base.OnStart();
 
             isStopped = false;
+            var loop = ++runningLoop;
             // Background loop: 500 ms of vibration every second, kept off the UI thread because of
             // the blocking sleep.
             _ = Task.Run(() =>
             {
-                while (!isStopped)
+                while (!isStopped && loop == runningLoop)
                 {
                     Vibration.Vibrate(500);
                     Thread.Sleep(1000);
@@ -65,6 +68,12 @@ namespace Mobile.Droid.Norravo.Views
                     }
                 }
             });
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            isStopped = true;
         }
     }
 }

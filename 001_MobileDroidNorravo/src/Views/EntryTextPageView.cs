@@ -93,6 +93,16 @@ namespace Mobile.Droid.Norravo.Views
         }
 
         /// <summary>
+        /// The blink timer ends with the page, so it no longer holds the destroyed page.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            _timer.Stop();
+            _timer.Dispose();
+        }
+
+        /// <summary>
         /// Colours the first character of each listed key in one colour and the second character in
         /// another; a key with one character gets only the first colour, an empty key gets none.
         /// </summary>

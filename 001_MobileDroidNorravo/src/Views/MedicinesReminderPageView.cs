@@ -20,6 +20,8 @@ namespace Mobile.Droid.Norravo.Views
         /// false again on every OnStart so a restarted page resumes vibrating.
         /// </summary>
         private bool isStopped;
+        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        private int runningLoop;
 
         protected override int ContentViewId => Resource.Layout.page_medicines_reminder_page;
 
@@ -52,11 +54,12 @@ namespace Mobile.Droid.Norravo.Views
             base.OnStart();
 
             isStopped = false;
+            var loop = ++runningLoop;
             // Runs off the UI thread so the sleep never blocks the screen; each pass vibrates 500
             // ms, then waits 1000 ms, giving a half-second pulse per second.
             _ = Task.Run(() =>
             {
-                while (!isStopped)
+                while (!isStopped && loop == runningLoop)
                 {
                     Vibration.Vibrate(500);
                     Thread.Sleep(1000);
@@ -75,6 +78,12 @@ namespace Mobile.Droid.Norravo.Views
                     }
                 }
             });
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            isStopped = true;
         }
     }
 }

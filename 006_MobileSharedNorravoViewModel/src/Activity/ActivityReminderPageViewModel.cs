@@ -55,8 +55,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
             _mvxPage.MessageCaption = _languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_CAPTION);
 
             // Value is read with no null check, so LimitedNoActivityTimeSpan must be set before
-            // this page opens. Only the Hours component is shown: 1 day 2 hours shows 2.
-            _mvxPage.MessageText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_TEXT_MASK), AppMonitor.LimitedNoActivityTimeSpan.Value.Hours);
+            // this page opens. Whole hours are shown: 1 day 2 hours shows 26.
+            _mvxPage.MessageText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_NO_ACTIVITY_TIMESPAN_TEXT_MASK), (int)AppMonitor.LimitedNoActivityTimeSpan.Value.TotalHours);
 
             _mvxPage.MessageActionText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_SEND_ALARM_TEXT_MASK), _mvxPage.RemainedSecondCount);
             // Ticks every second on a thread-pool thread. After 30 ticks RemainedSecondCount is 0
@@ -64,6 +64,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Activity
             Timer = new Timer(1000);
             Timer.Elapsed += (s, e) =>
             {
+                // A tick queued before the timer was stopped does nothing.
+                if (!Timer.Enabled) return;
                 _mvxPage.ElapsedSecondCount++;
                 _mvxPage.MessageActionText = string.Format(_languageService.GetValue(Model.Enumerators.TranslationKeys.ACTIVITY_REMINDER_SEND_ALARM_TEXT_MASK), _mvxPage.RemainedSecondCount);
 

@@ -131,6 +131,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
             // The return type is read before the statics are cleared, because the navigation still
             // needs it.
             var viewModelType = PARAMETER_ReturnableViewModel;
+            PARAMETER_DisplayName = null;
             PARAMETER_PhoneNumber = null;
             PARAMETER_ReturnableViewModel = null;
             PARAMETER_CommitableViewModel = null;

@@ -130,10 +130,11 @@ namespace Mobile.Shared.Norravo.ViewModel.Medicines
 
         /// <summary>
         /// Passes the current name and marks this view model as both the committer and the return
-        /// target, so OnPrepare picks the text up again.
+        /// target, so OnPrepare picks the text up again for the same rule.
         /// </summary>
         private void ChangeMedicineName()
         {
+            PARAMETER_MedicineRemindRule = _mvxPage.MedicineRemindRule;
             EntryTextPageViewModel.PARAMETER_EntryText = _mvxPage.MedicineRemindRule.MedicineName;
             EntryTextPageViewModel.PARAMETER_PropertyName = "MedicineName";
             EntryTextPageViewModel.PARAMETER_CommitableViewModel = typeof(MedicinesAddOrEditPageViewModel);

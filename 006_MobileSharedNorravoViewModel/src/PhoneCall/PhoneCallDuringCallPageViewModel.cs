@@ -22,7 +22,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
         #region Members
         /// <summary>
         /// Set by OnCancel so the watch loop calls OnCancel at most once for a disconnect it
-        /// observes.
+        /// observes, and ends after a local cancel.
         /// </summary>
         private bool _isDisconnected;
         #endregion
@@ -52,7 +52,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
             _languageService = Mvx.IoCProvider.Resolve<ILanguageService>();
             DialingCallStateService = Mvx.IoCProvider.Resolve<IDialingCallStateService>();
             DialingManagerService = Mvx.IoCProvider.Resolve<IDialingManagerService>();
-            // Subscribed for the view model's lifetime; each state change retranslates captions
+            // Subscribed until the view is destroyed; each state change retranslates captions
             // and recomputes accept-button visibility.
             DialingManagerService.DialingCallStateChanged += async (object s, DialingCallStateEnum e) => await DialingManagerService_DialingCallStateChanged(s, e);
         }
@@ -86,7 +86,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
             {
                 try
                 {
-                    while (true)
+                    while (!_isDisconnected)
                     {
                         // Covers a disconnect by the remote side; a local cancel has already set
                         // _isDisconnected, so Disconnect and Close are not repeated.
@@ -131,6 +131,12 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
             CallStopwatch.Reset();
             DialingManagerService.Disconnect();
             _navigationService.Close(this);
+        }
+
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            base.ViewDestroy(viewFinishing);
+            DialingManagerService.DialingCallStateChanged = null;
         }
 
         private void OnAccept()

@@ -58,16 +58,20 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
             ResolveService(out _phoneSMSService);
             ResolveService(out _phoneContactService);
 
-            // The handler keeps this view model reachable from the service and is never removed.
-            _phoneSMSService.SMSListChanged += (s, e) =>
-            {
-                OnSMSListChange();
-            };
+            // The handler keeps this view model reachable from the service until the view is
+            // destroyed.
+            _phoneSMSService.SMSListChanged += OnSMSListChange;
         }
 
-        private void OnSMSListChange()
+        private void OnSMSListChange(object sender, EventArgs e)
         {
             RefreshSMSList();
+        }
+
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            base.ViewDestroy(viewFinishing);
+            _phoneSMSService.SMSListChanged -= OnSMSListChange;
         }
 
         protected override void PreparePage()
@@ -121,9 +125,12 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
             }
 
             // The list is cleared and refilled in place so bindings keep the same collection
-            // instance.
-            _mvxPage.SMSList.Clear();
-            _mvxPage.SMSList.AddRange(new MvxObservableCollection<PhoneSMS>(smsList));
+            // instance; one refresh at a time, so two refreshes do not interleave.
+            lock (_mvxPage.SMSList)
+            {
+                _mvxPage.SMSList.Clear();
+                _mvxPage.SMSList.AddRange(new MvxObservableCollection<PhoneSMS>(smsList));
+            }
         }
 
         /// <summary>

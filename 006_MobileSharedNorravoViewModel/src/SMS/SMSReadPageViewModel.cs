@@ -33,14 +33,27 @@ namespace Mobile.Shared.Norravo.ViewModel.SMS
         {
             PageService = pageService;
             this.ResolveService(out _phoneSMSService);
-            // Any change to the SMS store rebuilds the thread, which also marks newly arrived
-            // messages in it as read.
-            _phoneSMSService.SMSListChanged += (s, e) => OnSMSListChange();
         }
 
-        private void OnSMSListChange()
+        private void OnSMSListChange(object sender, EventArgs e)
         {
             RefreshSMSList();
+        }
+
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+            // While the page is shown, any change to the SMS store rebuilds the thread, which also
+            // marks newly arrived messages in it as read; changes made while it was hidden are
+            // read now.
+            _phoneSMSService.SMSListChanged += OnSMSListChange;
+            RefreshSMSList();
+        }
+
+        public override void ViewDisappeared()
+        {
+            base.ViewDisappeared();
+            _phoneSMSService.SMSListChanged -= OnSMSListChange;
         }
 
         protected override void OnPrepare()

@@ -64,8 +64,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Settings
         public override async Task Initialize()
         {
             await base.Initialize();
-            // Only dialer and launcher are read here; IsDefaultSMS stays false until
-            // OnPermissionChanged runs.
+            MvxSettingsPage.IsDefaultSMS = _defaultApplicationService.CheckChangeDefaultSMS();
             MvxSettingsPage.IsDefaultDialer = _defaultApplicationService.CheckChangeDefaultDialer();
             MvxSettingsPage.IsDefaultLauncher = _defaultApplicationService.CheckChangeDefaultLauncher();
         }

@@ -43,13 +43,14 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
 
         public MvxWelcomePage()
         {
-            // The loop starts on construction and runs until the finalizer sets _disposed.
-            Task.Run(StartClock);
+            // The loop starts on construction and runs until the finalizer sets _disposed; it
+            // holds the page weakly, so the page can be collected.
+            var page = new WeakReference<MvxWelcomePage>(this);
+            Task.Run(() => StartClock(page));
         }
 
         /// <summary>
-        /// The flag is set only when the object is collected, which cannot happen while the running
-        /// loop still references it.
+        /// The flag is set when the object is collected.
         /// </summary>
         ~MvxWelcomePage()
         {
@@ -58,13 +59,14 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
 
         private bool _disposed = false;
 
-        private void StartClock()
+        private static void StartClock(WeakReference<MvxWelcomePage> page)
         {
-            while (!_disposed)
+            while (page.TryGetTarget(out var target) && !target._disposed)
             {
-                Time = DateTime.Now.ToString("HH:mm");
+                target.Time = DateTime.Now.ToString("HH:mm");
                 // Format follows the current culture's month names, e.g. "05 Mar 2024".
-                Date = DateTime.Now.ToString("dd MMM yyyy");
+                target.Date = DateTime.Now.ToString("dd MMM yyyy");
+                target = null;
 
                 Thread.Sleep(1000);
             }

@@ -28,22 +28,25 @@ namespace Mobile.Droid.Norravo.Receivers.SmsDefaultApp
                 return;
             }
 
+            var messageBody = string.Empty;
             for (int i = 0; i < pduArray.Length; i++)
             {
-                // Each PDU is parsed on its own, so a text split into several parts is written as
-                // several inbox rows.
+                // Each PDU is parsed on its own; the parts of a long text are joined and written
+                // as one inbox row after the last part.
                 var currentMessage = GetIncomingMessage(pduArray[i], intent.Extras);
+                messageBody += currentMessage.MessageBody;
+                if (i < pduArray.Length - 1) continue;
 
                 //Write the new SMS to the SMS table
                 ContentValues cv = new ContentValues();
                 cv.Put("address", currentMessage.OriginatingAddress);
-                cv.Put("body", currentMessage.MessageBody);
+                cv.Put("body", messageBody);
                 // New rows start as unread and unseen, so they count as new in the inbox.
                 cv.Put("read", false);
                 cv.Put("seen", false);
 
-                // Two vibrations 500 ms apart for each part. Sleep blocks the broadcast thread, so
-                // many parts delay the insert and the notification.
+                // Two vibrations 500 ms apart for each message. Sleep blocks the broadcast thread,
+                // so it delays the insert and the notification.
                 Vibration.Vibrate();
                 Thread.Sleep(500);
                 Vibration.Vibrate();
