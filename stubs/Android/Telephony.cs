@@ -88,8 +88,6 @@ namespace Android.Telephony
         /// </summary>
         public void SendMultipartTextMessage(string destinationAddress, string scAddress, IList<string> parts, IList<App.PendingIntent> sentIntents, IList<App.PendingIntent> deliveryIntents)
         {
-            if (parts == null || parts.Count == 0)
-                throw new ArgumentException("Invalid message body");
             if (parts.Count == 1)
                 SendTextMessage(destinationAddress, scAddress, parts[0], null, null);
             else if (string.IsNullOrEmpty(destinationAddress))

@@ -40,7 +40,9 @@ namespace Mobile.Droid.Norravo.Views
         }
 
         private bool isStopped;
-        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// <summary>
+        /// Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// </summary>
         private int runningLoop;
 
         /// <summary>

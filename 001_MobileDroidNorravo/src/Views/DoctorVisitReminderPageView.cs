@@ -19,7 +19,9 @@ namespace Mobile.Droid.Norravo.Views
         /// restarts whenever the page becomes visible again.
         /// </summary>
         private bool isStopped;
-        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// <summary>
+        /// Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// </summary>
         private int runningLoop;
 
         protected override int ContentViewId => Resource.Layout.page_doctor_visit_reminder_page;

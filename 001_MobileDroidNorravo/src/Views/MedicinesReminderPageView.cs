@@ -20,7 +20,9 @@ namespace Mobile.Droid.Norravo.Views
         /// false again on every OnStart so a restarted page resumes vibrating.
         /// </summary>
         private bool isStopped;
-        // Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// <summary>
+        /// Only the loop started last keeps running, so a quick stop and start leaves one loop.
+        /// </summary>
         private int runningLoop;
 
         protected override int ContentViewId => Resource.Layout.page_medicines_reminder_page;
