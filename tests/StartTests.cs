@@ -39,6 +39,7 @@ namespace Norravo.Tests
             Phone.Run(() => new CustomKeyboardButton(IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
 
             var clockPage = NewWelcomePage();
+            Thread.Sleep(1500);
             for (var i = 0; i < 30 && clockPage.IsAlive; i++)
             {
                 GC.Collect();

@@ -1,5 +1,6 @@
 using MvvmCross.ViewModels;
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -61,15 +62,25 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
 
         private static void StartClock(WeakReference<MvxWelcomePage> page)
         {
-            while (page.TryGetTarget(out var target) && !target._disposed)
+            while (ShowClock(page))
             {
-                target.Time = DateTime.Now.ToString("HH:mm");
-                // Format follows the current culture's month names, e.g. "05 Mar 2024".
-                target.Date = DateTime.Now.ToString("dd MMM yyyy");
-                target = null;
-
                 Thread.Sleep(1000);
             }
+        }
+
+        /// <summary>
+        /// Sets the time and date of a page still alive; the page is held only for this call.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool ShowClock(WeakReference<MvxWelcomePage> page)
+        {
+            if (!page.TryGetTarget(out var target) || target._disposed)
+                return false;
+
+            target.Time = DateTime.Now.ToString("HH:mm");
+            // Format follows the current culture's month names, e.g. "05 Mar 2024".
+            target.Date = DateTime.Now.ToString("dd MMM yyyy");
+            return true;
         }
     }
 }
