@@ -44,8 +44,8 @@ namespace Mobile.Shared.Norravo.ViewModel.Welcome
 
         public MvxWelcomePage()
         {
-            // The loop starts on construction and runs until the finalizer sets _disposed; it
-            // holds the page weakly, so the page can be collected.
+            // The loop starts on construction and holds the page weakly, so the page can be
+            // collected; the loop ends with it.
             var page = new WeakReference<MvxWelcomePage>(this);
             Task.Run(() => StartClock(page));
         }
