@@ -194,7 +194,8 @@ namespace Norravo.Tests
             Phone.Run(() => Mvx.IoCProvider.Resolve<IMedicinesPageService>().SaveMedicineRemindRule(
                 new MedicineRemindRule { MedicineName = "Aspiryna", InvocationTime = DateTime.Today.AddHours(8) }));
             var untilEight = (DateTime.Now.Hour < 8 ? DateTime.Today : DateTime.Today.AddDays(1)).AddHours(8) - DateTime.Now;
-            Assert.InRange(Assert.Single(Alarms.Alarms).At - Android.OS.SystemClock.ElapsedRealtime(), untilEight.TotalMilliseconds - 5000, untilEight.TotalMilliseconds);
+            // The alarm clock counts whole milliseconds, so the wait may be up to one more.
+            Assert.InRange(Assert.Single(Alarms.Alarms).At - Android.OS.SystemClock.ElapsedRealtime(), untilEight.TotalMilliseconds - 5000, untilEight.TotalMilliseconds + 1);
 
             Do("alarm");
             Until(() => Notifications.Shown.Count == 1, "notification");
