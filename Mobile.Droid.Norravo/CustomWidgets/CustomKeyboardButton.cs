@@ -104,14 +104,13 @@ namespace Mobile.Droid.Norravo.CustomWidgets
         {
             base.OnDraw(canvas);
 
-            // Despite its name, each flag is true when the character is present.
-            var isClickCharEmpty = !string.IsNullOrEmpty(ClickCharacter);
-            var isShiftedClickCharEmpty = !string.IsNullOrEmpty(ShiftedClickCharacter);
-            var isLongClickCharEmpty = !string.IsNullOrEmpty(LongClickCharacter);
-            var isShiftedLongClickCharEmpty = !string.IsNullOrEmpty(ShiftedLongClickCharacter);
+            var hasClickChar = !string.IsNullOrEmpty(ClickCharacter);
+            var hasShiftedClickChar = !string.IsNullOrEmpty(ShiftedClickCharacter);
+            var hasLongClickChar = !string.IsNullOrEmpty(LongClickCharacter);
+            var hasShiftedLongClickChar = !string.IsNullOrEmpty(ShiftedLongClickCharacter);
 
             // Main labels are drawn only when at least one main character is set.
-            if (isClickCharEmpty | isShiftedClickCharEmpty)
+            if (hasClickChar | hasShiftedClickChar)
             {
                 var bounds = canvas.ClipBounds;
 
@@ -132,14 +131,14 @@ namespace Mobile.Droid.Norravo.CustomWidgets
 
                 // When only one of the pair is set, it is centred. When both are set, they are
                 // drawn side by side.
-                if (!isClickCharEmpty || !isShiftedClickCharEmpty)
+                if (!hasClickChar || !hasShiftedClickChar)
                 {
-                    if (isClickCharEmpty)
+                    if (hasClickChar)
                     {
                         canvas.DrawText(ClickCharacter, centerLeft, baseline, _paintForTextClick);
                     }
 
-                    if (isShiftedClickCharEmpty)
+                    if (hasShiftedClickChar)
                     {
                         canvas.DrawText(ShiftedClickCharacter, centerLeft, baseline, _paintForTextShiftedClick);
                     }
@@ -153,7 +152,7 @@ namespace Mobile.Droid.Norravo.CustomWidgets
 
             // Long-press labels are drawn at a fifth of the height, with the baseline 10% above
             // the bottom.
-            if (isLongClickCharEmpty | isShiftedLongClickCharEmpty)
+            if (hasLongClickChar | hasShiftedLongClickChar)
             {
                 var bounds = canvas.ClipBounds;
 
@@ -165,14 +164,14 @@ namespace Mobile.Droid.Norravo.CustomWidgets
 
                 _paintForSmallTextClick.TextSize = _paintForSmallTextShiftedClick.TextSize = bounds.Bottom / 5;
 
-                if (!isLongClickCharEmpty || !isShiftedLongClickCharEmpty)
+                if (!hasLongClickChar || !hasShiftedLongClickChar)
                 {
-                    if (isLongClickCharEmpty)
+                    if (hasLongClickChar)
                     {
                         canvas.DrawText(LongClickCharacter, centerLeft, baseline, _paintForSmallTextClick);
                     }
 
-                    if (isShiftedLongClickCharEmpty)
+                    if (hasShiftedLongClickChar)
                     {
                         canvas.DrawText(ShiftedLongClickCharacter, centerLeft, baseline, _paintForSmallTextShiftedClick);
                         return;

@@ -17,13 +17,13 @@ namespace Mobile.Droid.Norravo.Receivers
     {
         private Intent GetPendingIntent(Context context, Intent i)
         {
-            string stringMedicineRemindRule = i.GetStringExtra("DoctorMeetingRemindRule");
+            string stringDoctorMeetingRemindRule = i.GetStringExtra("DoctorMeetingRemindRule");
 
             // Only a numeric id is forwarded; otherwise null is returned.
-            if (!int.TryParse(stringMedicineRemindRule, out int medicineRemindRuleId)) return null;
+            if (!int.TryParse(stringDoctorMeetingRemindRule, out int doctorMeetingRemindRuleId)) return null;
 
             Intent intent = new Intent(context, typeof(DoctorVisitReminderPageView));
-            intent.PutExtra("DoctorMeetingRemindRule", stringMedicineRemindRule);
+            intent.PutExtra("DoctorMeetingRemindRule", stringDoctorMeetingRemindRule);
             // ClearTop reuses an existing reminder page instead of stacking a new one.
             intent.AddFlags(ActivityFlags.ClearTop);
             return intent;
@@ -49,8 +49,7 @@ namespace Mobile.Droid.Norravo.Receivers
             notificationChannel.EnableLights(true);
 
             // Alarm usage lets the sound play as an alarm stream, not as a notification.
-            var x = new AudioAttributes.Builder().SetUsage(AudioUsageKind.Alarm);
-            var audioAttributes = x?.Build();
+            var audioAttributes = new AudioAttributes.Builder().SetUsage(AudioUsageKind.Alarm).Build();
 
             if (audioAttributes != null)
             {

@@ -68,8 +68,7 @@ namespace Mobile.Droid.Norravo.Receivers
             notificationChannel.EnableVibration(true);
             notificationChannel.EnableLights(true);
 
-            var x = new AudioAttributes.Builder().SetUsage(AudioUsageKind.Alarm);
-            var audioAttributes = x?.Build();
+            var audioAttributes = new AudioAttributes.Builder().SetUsage(AudioUsageKind.Alarm).Build();
 
             if (audioAttributes != null)
             {

@@ -61,12 +61,12 @@ namespace Mobile.Droid.Norravo.Services
         {
             string foreignDefaultApp = string.Empty;
 
-            Android.Content.PM.PackageManager cyreRexAppPackageManager = TopActivity.PackageManager;
+            Android.Content.PM.PackageManager packageManager = TopActivity.PackageManager;
             // First messaging app other than ours, in PackageManager order; empty string when none
             // exists.
             Intent intent = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryAppMessaging);
 
-            var packages = cyreRexAppPackageManager.QueryIntentActivities(intent, 0)?.ToList();
+            var packages = packageManager.QueryIntentActivities(intent, 0)?.ToList();
             var foreigns = packages?.Where(x => x.ActivityInfo != null && x.ActivityInfo.PackageName != ourDefaultSMSAppName)?.ToList();
             foreignDefaultApp = foreigns?.FirstOrDefault()?.ActivityInfo?.PackageName ?? string.Empty;
 
@@ -77,11 +77,11 @@ namespace Mobile.Droid.Norravo.Services
         {
             string foreignDefaultApp = string.Empty;
 
-            Android.Content.PM.PackageManager cyreRexAppPackageManager = TopActivity.PackageManager;
+            Android.Content.PM.PackageManager packageManager = TopActivity.PackageManager;
             // Any activity that handles ACTION_DIAL other than ours; empty when none is found.
             Intent intent = new Intent(Intent.ActionDial);
 
-            var packages = cyreRexAppPackageManager.QueryIntentActivities(intent, 0)?.ToList();
+            var packages = packageManager.QueryIntentActivities(intent, 0)?.ToList();
             var foreigns = packages?.Where(x => x.ActivityInfo != null && x.ActivityInfo.PackageName != ourDefaultDialerName)?.ToList();
             foreignDefaultApp = foreigns?.FirstOrDefault()?.ActivityInfo?.PackageName ?? string.Empty;
 
@@ -113,9 +113,9 @@ namespace Mobile.Droid.Norravo.Services
                 return;
             }
 
-            bool statueDefaultDialer = CheckChangeDefaultDialer();
+            bool isDefaultDialer = CheckChangeDefaultDialer();
             // Already default, so the request asks to return the role to the recorded app.
-            if (statueDefaultDialer)
+            if (isDefaultDialer)
             {
                 string foreignDefaultApp = GetForeignDefaultDialerInformation(TopActivity.PackageName);
                 Intent intent = new Intent(TelecomManager.ActionChangeDefaultDialer).PutExtra(TelecomManager.ExtraChangeDefaultDialerPackageName, foreignDefaultApp);
@@ -193,8 +193,8 @@ namespace Mobile.Droid.Norravo.Services
                 return;
             }
 
-            bool statueDefaultSMS = CheckChangeDefaultSMS();
-            if (statueDefaultSMS)
+            bool isDefaultSMS = CheckChangeDefaultSMS();
+            if (isDefaultSMS)
             {
                 string foreignDefaultApp = GetForeignDefaultSMSInformation(TopActivity.PackageName);
                 // "package" is the extra name the SMS change-default intent reads.

@@ -73,7 +73,7 @@ namespace Mobile.Droid.Norravo.Services
                 string permission = permissionToRequest[idx];
                 bool state = ContextCompat.CheckSelfPermission(TopActivity, permission) == Permission.Granted;
 
-                if (!state && !state)
+                if (!state)
                 {
                     notGrantedPermissions.Add(permission);
                 }

@@ -48,11 +48,11 @@ namespace Mobile.Droid.Norravo.Views
             FindViewById<TextView>(Resource.Id.UTextView).Click += (object s, EventArgs e) => ChangeActiveSpannable(Resource.Id.UTextView);
 
             //Отследить текст, который только что поменяли, если id == активному спину, то изменить здесь его
-            FindViewById<TextView>(Resource.Id.PTextView).TextChanged += ActivityEditPageView_TextChanged;
-            FindViewById<TextView>(Resource.Id.QTextView).TextChanged += ActivityEditPageView_TextChanged;
-            FindViewById<TextView>(Resource.Id.RTextView).TextChanged += ActivityEditPageView_TextChanged;
-            FindViewById<TextView>(Resource.Id.STextView).TextChanged += ActivityEditPageView_TextChanged;
-            FindViewById<TextView>(Resource.Id.UTextView).TextChanged += ActivityEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.PTextView).TextChanged += DoctorVisitAddOrEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.QTextView).TextChanged += DoctorVisitAddOrEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.RTextView).TextChanged += DoctorVisitAddOrEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.STextView).TextChanged += DoctorVisitAddOrEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.UTextView).TextChanged += DoctorVisitAddOrEditPageView_TextChanged;
 
             // Styles the default selected field; empty text gets no spans.
             SetTextSpan(Resource.Id.PTextView);
@@ -76,7 +76,7 @@ namespace Mobile.Droid.Norravo.Views
             ResetTextSpan(allItems.Where(x => x != activeSpannable).ToArray());
         }
 
-        private void ActivityEditPageView_TextChanged(object sender, TextChangedEventArgs e)
+        private void DoctorVisitAddOrEditPageView_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (isRuntimeChangeText)
             {

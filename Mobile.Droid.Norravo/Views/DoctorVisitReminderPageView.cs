@@ -32,10 +32,10 @@ namespace Mobile.Droid.Norravo.Views
 
             this.CreateBinding().For(x => x.Title).To<DoctorVisitReminderPageViewModel>(vm => vm.MvxDoctorVisitReminderPage.PageLabel).Apply();
 
-            string medicineReminderId = Intent.GetStringExtra("DoctorMeetingRemindRule");
+            string doctorMeetingRemindRuleId = Intent.GetStringExtra("DoctorMeetingRemindRule");
             // Without a numeric "DoctorMeetingRemindRule" extra the method returns early, so no
             // visit is provided and the locked-screen flags are never set.
-            if (!int.TryParse(medicineReminderId, out var id))
+            if (!int.TryParse(doctorMeetingRemindRuleId, out var id))
             {
                 return;
             }

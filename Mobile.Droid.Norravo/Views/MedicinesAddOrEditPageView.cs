@@ -35,8 +35,8 @@ namespace Mobile.Droid.Norravo.Views
             FindViewById<TextView>(Resource.Id.txtReadMore).Click += (s, e) => ChangeActiveSpannable(Resource.Id.txtReadMore);
 
 
-            FindViewById<TextView>(Resource.Id.txtStartTime).TextChanged += ActivityEditPageView_TextChanged;
-            FindViewById<TextView>(Resource.Id.txtReadMore).TextChanged += ActivityEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.txtStartTime).TextChanged += MedicinesAddOrEditPageView_TextChanged;
+            FindViewById<TextView>(Resource.Id.txtReadMore).TextChanged += MedicinesAddOrEditPageView_TextChanged;
 
             this.SetTextSpan(new int[] { Resource.Id.txtStartTime });
         }
@@ -62,7 +62,7 @@ namespace Mobile.Droid.Norravo.Views
         }
 
         private bool isRuntimeChangeText = false;
-        private void ActivityEditPageView_TextChanged(object sender, TextChangedEventArgs e)
+        private void MedicinesAddOrEditPageView_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (this.isRuntimeChangeText)
             {

@@ -66,19 +66,19 @@ namespace Mobile.Droid.Norravo.Receivers.SmsDefaultApp
         /// Parses one PDU. From API 23 the format from the intent bundle ("3gpp" or "3gpp2") is
         /// passed along. Older levels use the format-less overload.
         /// </summary>
-        public SmsMessage GetIncomingMessage(Java.Lang.Object aObject, Android.OS.Bundle bundle)
+        public SmsMessage GetIncomingMessage(Java.Lang.Object pdu, Android.OS.Bundle bundle)
         {
             SmsMessage currentSMS;
 
             if ((int)Build.VERSION.SdkInt >= 23)
             {
                 string format = bundle.GetString("format");
-                currentSMS = SmsMessage.CreateFromPdu((byte[])aObject, format);
+                currentSMS = SmsMessage.CreateFromPdu((byte[])pdu, format);
 
             }
             else
             {
-                currentSMS = SmsMessage.CreateFromPdu((byte[])aObject);
+                currentSMS = SmsMessage.CreateFromPdu((byte[])pdu);
             }
 
             return currentSMS;
