@@ -28,8 +28,8 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
                 do
                 {
                     var number = phones.GetString(phones.GetColumnIndex("data1"));
-                    IPhoneContact _pc = new PhoneContact() { DisplayName = phones.GetString(phones.GetColumnIndex(projection[1])), Number = number };
-                    returnValue.Add(_pc);
+                    IPhoneContact phoneContact = new PhoneContact() { DisplayName = phones.GetString(phones.GetColumnIndex(projection[1])), Number = number };
+                    returnValue.Add(phoneContact);
                 } while (phones.MoveToNext());
             }
             catch (Exception ex)
@@ -54,7 +54,6 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
             var projection = new[] { "data1", "display_name" };
             var where = "_id = _id";
             var phones = activity.ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, projection, where, null, null);
-            var returnValue = new List<IPhoneContact>();
             phones.MoveToFirst();
             try
             {
@@ -62,18 +61,18 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
                 {
                     var number = phones.GetString(phones.GetColumnIndex("data1"));
                     var phNumber = number.Replace(" ", "");
-                    var phNumberNew = numberArgs.Replace(" ", "");
+                    var phNumberSearched = numberArgs.Replace(" ", "");
                     if (phNumber.StartsWith("+") && phNumber.Length > 3)
                     {
                         phNumber = phNumber.Substring(3);//remove Country code
                     }
 
-                    if(phNumberNew.StartsWith("+") && phNumberNew.Length > 3)
+                    if(phNumberSearched.StartsWith("+") && phNumberSearched.Length > 3)
                     {
-                        phNumberNew = phNumberNew.Substring(3);//remove country code
+                        phNumberSearched = phNumberSearched.Substring(3);//remove country code
                     }
 
-                    if (phNumberNew == phNumber)
+                    if (phNumberSearched == phNumber)
                     {
                         return new PhoneContact() { DisplayName = phones.GetString(phones.GetColumnIndex(projection[1])), Number = number };
                     }
@@ -109,7 +108,6 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
             var where = "_id = _id";
             var phones = activity.ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, projection,
                 where, null, null);
-            var returnValue1 = new List<IPhoneContact>();
             phones.MoveToFirst();
             try
             {
@@ -117,14 +115,14 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
                 {
                     var number = phones.GetString(phones.GetColumnIndex("data1"));
                     var phNumber = number.Replace(" ", "");
-                    var phNumberNew = "";
+                    var phNumberSearched = "";
 
                     foreach (var numItem in listNumbers)
                     {
-                        phNumberNew = numItem.Replace(" ", "");
+                        phNumberSearched = numItem.Replace(" ", "");
                         // The check uses the normalized form while keys are the raw input, so it
                         // only hits when the input had no spaces.
-                        if (returnValue.ContainsKey(phNumberNew))
+                        if (returnValue.ContainsKey(phNumberSearched))
                             break;
 
                         if (phNumber.StartsWith("+") && phNumber.Length > 3)
@@ -135,17 +133,17 @@ namespace Mobile.Droid.Plugin.PhoneContactSupport
                             phNumber = phNumber.Substring(3); //remove Country code
                         }
 
-                        if (phNumberNew.StartsWith("+") && phNumberNew.Length > 3)
+                        if (phNumberSearched.StartsWith("+") && phNumberSearched.Length > 3)
                         {
-                            phNumberNew = phNumberNew.Substring(3); //remove country code
+                            phNumberSearched = phNumberSearched.Substring(3); //remove country code
                         }
 
-                        if (phNumberNew == phNumber)
+                        if (phNumberSearched == phNumber)
                         {
-                            var _pc = new PhoneContact()
+                            var phoneContact = new PhoneContact()
                                     {DisplayName = phones.GetString(phones.GetColumnIndex(projection[1])),
                                         Number = number};
-                            returnValue.Add(numItem, _pc);
+                            returnValue.Add(numItem, phoneContact);
                             // Removing inside the foreach is followed straight away by break,
                             // which leaves the loop before the enumerator would throw.
                             listNumbers.Remove(numItem);
