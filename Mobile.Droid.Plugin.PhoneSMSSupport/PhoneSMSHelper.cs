@@ -62,7 +62,7 @@ namespace Mobile.Droid.Plugin.PhoneSMSSupport
                     {
                         // A row that fails to map is dropped silently, so the returned count can
                         // be lower than the cursor's row count.
-                        var element = getPhoneSms(cursor, phoneSMSTypeEnum);
+                        var element = GetPhoneSms(cursor, phoneSMSTypeEnum);
                         allSms.Add(element);
                     }
                     catch (Exception) { }
@@ -72,7 +72,7 @@ namespace Mobile.Droid.Plugin.PhoneSMSSupport
             return allSms;
         }
 
-        private static PhoneSMS getPhoneSms(ICursor cursor, PhoneSMSTypeEnum phoneSMSTypeEnum)
+        private static PhoneSMS GetPhoneSms(ICursor cursor, PhoneSMSTypeEnum phoneSMSTypeEnum)
         {
             var newSms = new PhoneSMS();
             newSms.PhoneSMSTypeEnum = phoneSMSTypeEnum;

@@ -16,8 +16,7 @@ namespace Mobile.Droid.Plugin.PhoneSMSSupport
         {
             // Ordering is by the raw date text, not a parsed number, so dates with differing digit
             // counts would not sort chronologically.
-            var smss = GetSMSs().ToList().Where(x => x.Address == sms.Address).OrderBy(x=>x.RawDate);
-            return smss;
+            return GetSMSs().ToList().Where(x => x.Address == sms.Address).OrderBy(x=>x.RawDate);
         }
 
         /// <summary>
