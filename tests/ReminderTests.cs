@@ -104,7 +104,7 @@ namespace Norravo.Tests
 
             Do("tap btnRemindRuleRemove 0");
             Until(() => Text("txtRemindRule").StartsWith("Przychodnia"), "removed");
-            Assert.Single(service.GetDoctorMeetingRemindRuleRules());
+            Assert.Single(service.GetDoctorMeetingRemindRules());
             Assert.Single(Alarms.Alarms);
         }
 

@@ -10,7 +10,7 @@ namespace Mobile.Shared.Norravo.Model.ModuleInterfaces
     {
         bool DeleteDoctorMeetingRemindRule(DoctorMeetingRemindRule item);
 
-        List<DoctorMeetingRemindRule> GetDoctorMeetingRemindRuleRules();
+        List<DoctorMeetingRemindRule> GetDoctorMeetingRemindRules();
 
         bool SaveDoctorMeetingRemindRule(DoctorMeetingRemindRule doctorMeetingRemindRule);
 

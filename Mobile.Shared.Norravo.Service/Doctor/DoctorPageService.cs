@@ -23,7 +23,7 @@ namespace Mobile.Shared.Norravo.Service.Doctor
         /// A failed query is taken as a missing table, created once and queried again. The result
         /// is an empty list when both attempts fail.
         /// </summary>
-        public List<DoctorMeetingRemindRule> GetDoctorMeetingRemindRuleRules()
+        public List<DoctorMeetingRemindRule> GetDoctorMeetingRemindRules()
         {
             try
             {
@@ -118,7 +118,7 @@ namespace Mobile.Shared.Norravo.Service.Doctor
         /// </summary>
         public DoctorMeetingRemindRule GetDoctorMeetingRemindRuleById(int doctorMeetingRemindRuleId)
         {
-            return GetDoctorMeetingRemindRuleRules()?.FirstOrDefault(x => x.Id == doctorMeetingRemindRuleId);
+            return GetDoctorMeetingRemindRules()?.FirstOrDefault(x => x.Id == doctorMeetingRemindRuleId);
         }
     }
 }

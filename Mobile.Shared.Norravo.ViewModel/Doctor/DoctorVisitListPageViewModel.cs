@@ -84,7 +84,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Doctor
 
         void ReloadData()
         {
-            var items = PageService.GetDoctorMeetingRemindRuleRules();
+            var items = PageService.GetDoctorMeetingRemindRules();
             items.ForEach(x =>
             {
                 // Each item gets its own remove command, bound to that item. The commands are made
