@@ -47,7 +47,7 @@ namespace Mobile.Droid.Norravo
             Mvx.IoCProvider.RegisterType<IHostService, DroidHostService>();
             Mvx.IoCProvider.RegisterType<IPermissionService, DroidPermissionService>();
             Mvx.IoCProvider.RegisterType<IDefaultApplicationService, DroidDefaultApplicationService>();
-            Mvx.IoCProvider.RegisterType<ILanguageService, Mobile.Shared.Norravo.Service.Language._languageService>();
+            Mvx.IoCProvider.RegisterType<ILanguageService, Mobile.Shared.Norravo.Service.Language.LanguageService>();
             Mvx.IoCProvider.RegisterType<IPhoneContactService, PhoneContactService>();
             Mvx.IoCProvider.RegisterType<ISMSListPageService, Mobile.Shared.Norravo.Service.SMS.SMSListPageService>();
             Mvx.IoCProvider.RegisterType<ISMSReadPageService, Mobile.Shared.Norravo.Service.SMS.SMSReadPageService>();

@@ -93,7 +93,7 @@ namespace Norravo.Tests
         [Fact]
         public void EveryTranslationKeyHasText()
         {
-            var language = new _languageService();
+            var language = new LanguageService();
             foreach (TranslationKeys key in Enum.GetValues(typeof(TranslationKeys)))
                 Assert.False(string.IsNullOrEmpty(language.GetValue(key)), key.ToString());
             foreach (DialingCallStateTranslation key in Enum.GetValues(typeof(DialingCallStateTranslation)))

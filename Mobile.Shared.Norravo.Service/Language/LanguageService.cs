@@ -10,7 +10,7 @@ namespace Mobile.Shared.Norravo.Service.Language
     /// Holds the fixed Polish strings. Both tables are filled in the constructor, and Add throws if
     /// a key appears twice.
     /// </summary>
-    public class _languageService : ILanguageService
+    public class LanguageService : ILanguageService
     {
         /// <summary>
         /// A null key gives null. A key missing from the table throws KeyNotFoundException.
@@ -38,7 +38,7 @@ namespace Mobile.Shared.Norravo.Service.Language
         public Dictionary<TranslationKeys, string> LanguageDictionary { get; set; } = new Dictionary<TranslationKeys, string>();
         public Dictionary<DialingCallStateTranslation, string> DialingCallStateLanguageDictionary { get; set; } = new Dictionary<DialingCallStateTranslation, string>();
 
-        public _languageService()
+        public LanguageService()
         {
             InitializeGlobalTranslation();
             InitializeDialingCallStateTranslation();
