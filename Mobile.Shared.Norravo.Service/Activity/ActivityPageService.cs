@@ -42,9 +42,7 @@ namespace Mobile.Shared.Norravo.Service.Activity
                 }
             }
 
-            var item = data?.FirstOrDefault() ?? new InactivityPhoneRule();
-
-            return item;
+            return data?.FirstOrDefault() ?? new InactivityPhoneRule();
         }
 
         /// <summary>
