@@ -59,10 +59,7 @@ namespace Mobile.Shared.Norravo.ViewModel
             {
                 if (_lastActivityDateTime != null)
                 {
-                    var nowDateTime = DateTime.Now;
-                    var noActivityTimeSpan = nowDateTime - _lastActivityDateTime;
-
-                    return noActivityTimeSpan;
+                    return DateTime.Now - _lastActivityDateTime;
                 }
 
                 return null;

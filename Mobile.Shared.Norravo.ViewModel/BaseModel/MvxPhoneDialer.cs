@@ -13,10 +13,10 @@ namespace Mobile.Shared.Norravo.ViewModel.BaseModel
     /// </summary>
     public class MvxPhoneDialer
     {
-        public MvxPhoneDialer(Action<char> setAction, IInformationDialogService IInformationDialogService)
+        public MvxPhoneDialer(Action<char> setAction, IInformationDialogService informationDialogService)
         {
             SetAction = setAction;
-            _informationDialogService = IInformationDialogService;
+            _informationDialogService = informationDialogService;
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
         /// True means lower case; SHIFT flips it, and the flag applies to every following character
         /// until pressed again.
         /// </summary>
-        private bool isShiftInactived = true;
+        private bool isShiftInactive = true;
 
         #region Properties
 
@@ -146,9 +146,9 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
         /// Only the dialog service is kept; KeyboardBuffer starts empty so the later string
         /// operations never meet null.
         /// </summary>
-        public MvxPhoneKeyboard(Action<string> setAction, Action deleteAction, IInformationDialogService IInformationDialogService)
+        public MvxPhoneKeyboard(Action<string> setAction, Action deleteAction, IInformationDialogService informationDialogService)
         {
-            _informationDialogService = IInformationDialogService;
+            _informationDialogService = informationDialogService;
             KeyboardBuffer = string.Empty;
         }
         #endregion
@@ -304,7 +304,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
             {
                 return InitComandAsync(nameof(PressCommand_SHIFT), async () =>
                 {
-                    await System.Threading.Tasks.Task.Run(() => isShiftInactived = !isShiftInactived);
+                    await System.Threading.Tasks.Task.Run(() => isShiftInactive = !isShiftInactive);
                 });
             }
         }
@@ -444,7 +444,7 @@ namespace Mobile.Shared.Norravo.ViewModel.Entry
 
                 // Case is applied when the character is appended, so SHIFT affects only characters
                 // typed after it.
-                this.KeyboardBuffer += isShiftInactived
+                this.KeyboardBuffer += isShiftInactive
                     ? chars[lastActionIteration].ToLower()
                     : chars[lastActionIteration].ToUpper();
             });
