@@ -113,13 +113,13 @@ namespace Norravo.Tests
 
             Assert.True(service.GetAcceptButtonVisibility(DialingCallStateEnum.Ringing));
             Assert.False(service.GetAcceptButtonVisibility(DialingCallStateEnum.Active));
-            Assert.Equal(DialingCallStateTranslation.AcceptButtonCaption, service.GetAcceptButtonTranlation(DialingCallStateEnum.Ringing));
-            Assert.Null(service.GetAcceptButtonTranlation(DialingCallStateEnum.Dialing));
+            Assert.Equal(DialingCallStateTranslation.AcceptButtonCaption, service.GetAcceptButtonTranslation(DialingCallStateEnum.Ringing));
+            Assert.Null(service.GetAcceptButtonTranslation(DialingCallStateEnum.Dialing));
 
-            Assert.Equal(DialingCallStateTranslation.DiscardButtonCaption, service.GetCancelButtonTranlation(DialingCallStateEnum.Ringing));
-            Assert.Equal(DialingCallStateTranslation.CancelButtonCaption, service.GetCancelButtonTranlation(DialingCallStateEnum.Dialing));
-            Assert.Equal(DialingCallStateTranslation.DisconnectButtonCaption, service.GetCancelButtonTranlation(DialingCallStateEnum.Holding));
-            Assert.Null(service.GetCancelButtonTranlation(DialingCallStateEnum.Disconnected));
+            Assert.Equal(DialingCallStateTranslation.DiscardButtonCaption, service.GetCancelButtonTranslation(DialingCallStateEnum.Ringing));
+            Assert.Equal(DialingCallStateTranslation.CancelButtonCaption, service.GetCancelButtonTranslation(DialingCallStateEnum.Dialing));
+            Assert.Equal(DialingCallStateTranslation.DisconnectButtonCaption, service.GetCancelButtonTranslation(DialingCallStateEnum.Holding));
+            Assert.Null(service.GetCancelButtonTranslation(DialingCallStateEnum.Disconnected));
             Assert.False(service.GetCancelButtonVisibility(DialingCallStateEnum.Disconnected));
             Assert.False(service.GetCancelButtonVisibility(DialingCallStateEnum.New));
 
@@ -127,8 +127,8 @@ namespace Norravo.Tests
             Assert.Equal(DialingCallStateTranslation.IncomingCallPageCaption, service.GetWindowTextTranslation(DialingCallStateEnum.Ringing));
             Assert.Null(service.GetWindowTextTranslation(DialingCallStateEnum.Holding));
             foreach (DialingCallStateEnum state in Enum.GetValues(typeof(DialingCallStateEnum)))
-                Assert.NotNull(service.GetCallStateTranlation(state));
-            Assert.Null(service.GetCallStateTranlation((DialingCallStateEnum)42));
+                Assert.NotNull(service.GetCallStateTranslation(state));
+            Assert.Null(service.GetCallStateTranslation((DialingCallStateEnum)42));
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
                             // Only Minutes and Seconds reach the text, so 65 minutes 3 seconds
                             // displays as 5 and 3; the hour part is dropped.
                             var stopWatchTime = TimeSpan.FromMilliseconds(CallStopwatch.ElapsedMilliseconds);
-                            var timerText = _languageService.GetValue(DialingCallStateService.GetCallStateTranlation(DialingCallStateEnum.Active));
+                            var timerText = _languageService.GetValue(DialingCallStateService.GetCallStateTranslation(DialingCallStateEnum.Active));
                             // The InCall translation is used as a format string with {0} for
                             // minutes and {1} for seconds.
                             _mvxPage.CallStateText = string.Format(timerText, stopWatchTime.Minutes, stopWatchTime.Seconds);
@@ -170,9 +170,9 @@ namespace Mobile.Shared.Norravo.ViewModel.PhoneCall
             await Task.Run(() =>
             {
                 // A null translation keeps the previous text instead of blanking the label.
-                _mvxPage.CallStateText = _languageService.GetValue(DialingCallStateService.GetCallStateTranlation(state)) ?? _mvxPage.CallStateText;
-                _mvxPage.CancelButtonCaption = _languageService.GetValue(DialingCallStateService.GetCancelButtonTranlation(state))  ?? _mvxPage.CancelButtonCaption;
-                _mvxPage.AcceptButtonCaption = _languageService.GetValue(DialingCallStateService.GetAcceptButtonTranlation(state)) ?? _mvxPage.AcceptButtonCaption;
+                _mvxPage.CallStateText = _languageService.GetValue(DialingCallStateService.GetCallStateTranslation(state)) ?? _mvxPage.CallStateText;
+                _mvxPage.CancelButtonCaption = _languageService.GetValue(DialingCallStateService.GetCancelButtonTranslation(state))  ?? _mvxPage.CancelButtonCaption;
+                _mvxPage.AcceptButtonCaption = _languageService.GetValue(DialingCallStateService.GetAcceptButtonTranslation(state)) ?? _mvxPage.AcceptButtonCaption;
                 _mvxPage.PageLabel = _languageService.GetValue(DialingCallStateService.GetWindowTextTranslation(state)) ?? _mvxPage.PageLabel;
             });
         }

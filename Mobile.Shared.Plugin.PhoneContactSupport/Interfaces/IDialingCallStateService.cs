@@ -17,7 +17,7 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Interfaces
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie stanu połączenia.</returns>
-        DialingCallStateTranslation? GetCallStateTranlation(DialingCallStateEnum state);
+        DialingCallStateTranslation? GetCallStateTranslation(DialingCallStateEnum state);
 
         /// <summary>
         /// Zwraca widoczność stanu przycisku akceptacji.
@@ -38,14 +38,14 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Interfaces
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie przycisku akceptacji.</returns>
-        DialingCallStateTranslation? GetAcceptButtonTranlation(DialingCallStateEnum state);
+        DialingCallStateTranslation? GetAcceptButtonTranslation(DialingCallStateEnum state);
 
         /// <summary>
         /// Zwraca tłumaczenie dla przycisku anulacji.
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie przycisku anulacji.</returns>
-        DialingCallStateTranslation? GetCancelButtonTranlation(DialingCallStateEnum state);
+        DialingCallStateTranslation? GetCancelButtonTranslation(DialingCallStateEnum state);
 
         /// <summary>
         /// Returns the call screen title for a state, or null when the state has no title. In the

@@ -18,7 +18,7 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Services
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie stanu połączenia.</returns>
-        public DialingCallStateTranslation? GetCallStateTranlation(DialingCallStateEnum state)
+        public DialingCallStateTranslation? GetCallStateTranslation(DialingCallStateEnum state)
         {
             // Every DialingCallStateEnum member has its own caption here; null is returned only
             // for a value outside the enum, such as one cast from an integer.
@@ -54,7 +54,7 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Services
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie przycisku akceptacji.</returns>
-        public DialingCallStateTranslation? GetAcceptButtonTranlation(DialingCallStateEnum state)
+        public DialingCallStateTranslation? GetAcceptButtonTranslation(DialingCallStateEnum state)
         {
             // Only an incoming call (Ringing) can be accepted, so every other state yields null;
             // this matches GetAcceptButtonVisibility.
@@ -72,7 +72,7 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Services
         /// </summary>
         /// <param name="state">Stan połączenia.</param>
         /// <returns>Tłumaczenie przycisku anulacji.</returns>
-        public DialingCallStateTranslation? GetCancelButtonTranlation(DialingCallStateEnum state)
+        public DialingCallStateTranslation? GetCancelButtonTranslation(DialingCallStateEnum state)
         {
             // Ringing offers "discard", outgoing setup (Connecting, Dialing) offers "cancel", and
             // a live or held call offers "disconnect". Disconnected, Disconnecting,
@@ -116,7 +116,7 @@ namespace Mobile.Shared.Plugin.PhoneContactSupport.Services
         /// <returns>Widoczność przycisku anulacji.</returns>
         public bool GetCancelButtonVisibility(DialingCallStateEnum state)
         {
-            // The states for which GetCancelButtonTranlation has no caption hide the button. Keep
+            // The states for which GetCancelButtonTranslation has no caption hide the button. Keep
             // the two methods in step when adding states.
             switch (state)
             {
