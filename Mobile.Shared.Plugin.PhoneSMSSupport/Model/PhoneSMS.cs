@@ -81,11 +81,11 @@ namespace Mobile.Shared.Plugin.PhoneSMSSupport.Model
 			// RawDate holds milliseconds since 1970-01-01 UTC, e.g. "86400000" gives 2 Jan 1970
 			// 00:00 before the offset is added.
 			var timeSpan = TimeSpan.FromMilliseconds(numDate);
-			var dt = new DateTime(1970, 1, 1);
+			var unixEpoch = new DateTime(1970, 1, 1);
 			// Shifts UTC to local time using today's offset, so dates on the other side of a
 			// daylight saving change can be an hour off.
 			var timeZoneOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
-			return dt + timeSpan + timeZoneOffset;
+			return unixEpoch + timeSpan + timeZoneOffset;
 		}
 
 		public string GetDateText()
