@@ -107,7 +107,7 @@ namespace Mobile.Droid.Norravo.Services
         {
             // From API 29 these change intents are not used; the user picks defaults in system
             // settings.
-            if((int)Build.VERSION.SdkInt >= 29)
+            if(Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
                 ShowDefaultAppSystemSettings();
                 return;
@@ -187,7 +187,7 @@ namespace Mobile.Droid.Norravo.Services
         /// </summary>
         public void RequestChangeDefaultSMS()
         {
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
                 ShowDefaultAppSystemSettings();
                 return;

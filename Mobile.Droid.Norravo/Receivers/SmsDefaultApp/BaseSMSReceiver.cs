@@ -70,7 +70,7 @@ namespace Mobile.Droid.Norravo.Receivers.SmsDefaultApp
         {
             SmsMessage currentSMS;
 
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 string format = bundle.GetString("format");
                 currentSMS = SmsMessage.CreateFromPdu((byte[])pdu, format);
